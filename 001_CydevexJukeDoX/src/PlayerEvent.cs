@@ -1,0 +1,9 @@
+namespace Cydevex.JukeDoX
+{
+    /// <summary>
+    /// Holds no members yet.
+    /// </summary>
+    class PlayerEvent
+    {
+    }
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+
+namespace Cydevex.JukeDoX
+{
+  /// <summary>
+  /// Each setter raises PropertyChanged only on a real change, so bound views skip redundant
+  /// refreshes.
+  /// </summary>
+  public class ViewSetting: System.ComponentModel.INotifyPropertyChanged
+  {
+    private bool _ShowImage;
+
+    public bool ShowImage
+    {
+      get
+      {
+        return _ShowImage;
+      }
+      set
+      {
+        if (value == _ShowImage)
+          return;
+
+        _ShowImage = value;
+        RaisePropertyChanged();
+      }
+    }
+
+    private Font _TextFont;
+
+    public Font TextFont
+    {
+      get
+      {
+        return _TextFont;
+      }
+      set
+      {
+        if (value == _TextFont)
+          return;
+
+        _TextFont = value;
+        RaisePropertyChanged();
+      }
+    }
+
+    float _ZoomRatio;
+
+    public float ZoomRatio
+    {
+      get
+      {
+        return _ZoomRatio;
+      }
+
+      set
+      {
+        // Steps under 0.5 are ignored. From 1.0, setting 1.4 keeps 1.0 and raises nothing, while
+        // 1.5 is stored.
+        if (Math.Abs(value - _ZoomRatio) < 0.5f)
+          return;
+
+        _ZoomRatio = value;
+        RaisePropertyChanged();
+      }
+    }
+
+    #region INotifyPropertyChanged Members
+
+    public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+    /// <summary>
+    /// CallerMemberName fills name with the calling property, for example "ZoomRatio".
+    /// </summary>
+    protected virtual void RaisePropertyChanged([CallerMemberName] string name = "")
+    {
+      if (PropertyChanged == null)
+        return;
+
+      System.ComponentModel.PropertyChangedEventArgs preChangedEventArgs
+          = new System.ComponentModel.PropertyChangedEventArgs(name);
+      this.PropertyChanged(this, preChangedEventArgs);
+    }
+
+    #endregion INotifyPropertyChanged Members
+  }
+}

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Cydevex.JukeDoX.Documents {
+    public static class ITableExtension {
+
+        /// <summary>
+        /// Both ranges are inclusive, and upper bounds are compared with ColumnCount and RowCount.
+        /// The order is column by column: (r0,c0),(r1,c0),(r0,c1),(r1,c1).
+        /// </summary>
+        public static IEnumerable<DocumentTableCell> GetCellRangeColumnFirst(this ITable t, int colFrom, int colTo, int rowFrom, int rowTo) {
+            var colmax = System.Math.Min(colTo, t.ColumnCount);
+            var rowmax = System.Math.Min(rowTo, t.RowCount);
+            for (var i = colFrom; i <= colmax; i++) {
+                for (var j = rowFrom; j <= rowmax; j++) {
+                    var r = t[j];
+                    yield return r[i];
+                }
+            }
+        }
+        /// <summary>
+        /// The order is row by row: (r0,c0),(r0,c1),(r1,c0),(r1,c1).
+        /// </summary>
+        public static IEnumerable<DocumentTableCell> GetCellRangeRowFirst(this ITable t, int colFrom, int colTo, int rowFrom, int rowTo) {
+            var colmax = System.Math.Min(colTo, t.ColumnCount);
+            var rowmax = System.Math.Min(rowTo, t.RowCount);
+            for (var i = rowFrom; i <= rowmax; i++) {
+                for (var j = colFrom; j <= colmax; j++) {
+                    var r = t[i];
+                    yield return r[j];
+                }
+            }
+        }
+
+        /// <summary>
+        /// Every row must have at least ColumnCount cells. Cells are yielded column by column.
+        /// </summary>
+        public static IEnumerable<DocumentTableCell> GetCellsColumnFirst(this ITable t) {
+            var i = 0;
+            while (i < t.ColumnCount) {
+                foreach (var r in t) {
+                    yield return r[i];
+                }
+                i++;
+            }
+        }
+
+
+        /// <summary>
+        /// Row order, with each row's cells in sequence.
+        /// </summary>
+        public static IEnumerable<DocumentTableCell> GetCellsRowFirst(this ITable t) {
+            return t.SelectMany(r => r);
+        }
+    }
+}

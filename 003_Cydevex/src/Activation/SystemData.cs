@@ -70,7 +70,13 @@ namespace Cydevex.Activation {
         /// </summary>
         /// <returns></returns>
         public static string GetUserName() {
-            string userName = WindowsIdentity.GetCurrent().User.ToString();
+            string userName;
+            try {
+                userName = WindowsIdentity.GetCurrent().User.ToString();
+            } catch (NotImplementedException) {
+                // Mono (Linux) はユーザーの SID を持たないため、ユーザー名で代える
+                userName = WindowsIdentity.GetCurrent().Name;
+            }
             byte[] data = Encoding.UTF8.GetBytes(userName);
             SHA256 sha256 = new SHA256CryptoServiceProvider();
             return Convert.ToBase64String(sha256.ComputeHash(data));

@@ -3,8 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Xml.Linq;
 using Serilog;
-using Cydevex.Util;
-using XmlNames = Cydevex.JukeDoX.OpenXML.CorePropertyName;
+using XmlNames = Cydevex.JukeDoX.Documents.CorePropertyName;
 
 namespace Cydevex.JukeDoX.Documents
 {

@@ -55,7 +55,7 @@ namespace Cydevex.JukeDoX.Documents {
         public static DocumentType GetLoadTypeFromPath(string path) {
             var ext = Path.GetExtension(path);
             foreach (var t in GetLoadSuppurtedTypes()) {
-                if (t.Extensions.Any(e => e.EndsWith(ext, System.StringComparison.CurrentCultureIgnoreCase))) {
+                if (ext.Length > 0 && t.Extensions.Any(e => e.EndsWith(ext, System.StringComparison.CurrentCultureIgnoreCase))) {
                     return t;
                 }
             }
@@ -78,7 +78,7 @@ namespace Cydevex.JukeDoX.Documents {
         public static DocumentType GetSaveTypeFromPath(string path) {
             var ext = Path.GetExtension(path);
             foreach (var t in GetSaveSuppurtedTypes()) {
-                if (t.Extensions.Any(e => e.EndsWith(ext, System.StringComparison.CurrentCultureIgnoreCase))) {
+                if (ext.Length > 0 && t.Extensions.Any(e => e.EndsWith(ext, System.StringComparison.CurrentCultureIgnoreCase))) {
                     return t;
                 }
             }
@@ -91,7 +91,7 @@ namespace Cydevex.JukeDoX.Documents {
         public static bool IsLoadType(string path) {
             var ext = Path.GetExtension(path);
             foreach (var t in GetLoadSuppurtedTypes()) {
-                if (t.Extensions.Any(e => e.EndsWith(ext, System.StringComparison.CurrentCultureIgnoreCase))) {
+                if (ext.Length > 0 && t.Extensions.Any(e => e.EndsWith(ext, System.StringComparison.CurrentCultureIgnoreCase))) {
                     return true;
                 }
             }

@@ -29,7 +29,7 @@ namespace Cydevex.JukeDoX.Documents
         /// <summary>
         /// Excelの座標から二次元座標に変換する。
         /// </summary>
-        public static Point ToExcelPosition(string excelpos)
+        public static Point ToExcelPosition(this string excelpos)
         {
             if (string.IsNullOrWhiteSpace(excelpos))
                 throw new ArgumentException();

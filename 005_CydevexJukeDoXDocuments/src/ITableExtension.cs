@@ -5,12 +5,12 @@ namespace Cydevex.JukeDoX.Documents {
     public static class ITableExtension {
 
         /// <summary>
-        /// Both ranges are inclusive, and upper bounds are compared with ColumnCount and RowCount.
+        /// Both ranges are inclusive, and upper bounds are clamped to the last column and row.
         /// The order is column by column: (r0,c0),(r1,c0),(r0,c1),(r1,c1).
         /// </summary>
         public static IEnumerable<DocumentTableCell> GetCellRangeColumnFirst(this ITable t, int colFrom, int colTo, int rowFrom, int rowTo) {
-            var colmax = System.Math.Min(colTo, t.ColumnCount);
-            var rowmax = System.Math.Min(rowTo, t.RowCount);
+            var colmax = System.Math.Min(colTo, t.ColumnCount - 1);
+            var rowmax = System.Math.Min(rowTo, t.RowCount - 1);
             for (var i = colFrom; i <= colmax; i++) {
                 for (var j = rowFrom; j <= rowmax; j++) {
                     var r = t[j];
@@ -22,8 +22,8 @@ namespace Cydevex.JukeDoX.Documents {
         /// The order is row by row: (r0,c0),(r0,c1),(r1,c0),(r1,c1).
         /// </summary>
         public static IEnumerable<DocumentTableCell> GetCellRangeRowFirst(this ITable t, int colFrom, int colTo, int rowFrom, int rowTo) {
-            var colmax = System.Math.Min(colTo, t.ColumnCount);
-            var rowmax = System.Math.Min(rowTo, t.RowCount);
+            var colmax = System.Math.Min(colTo, t.ColumnCount - 1);
+            var rowmax = System.Math.Min(rowTo, t.RowCount - 1);
             for (var i = rowFrom; i <= rowmax; i++) {
                 for (var j = colFrom; j <= colmax; j++) {
                     var r = t[i];

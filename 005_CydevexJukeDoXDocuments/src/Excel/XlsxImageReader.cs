@@ -147,7 +147,9 @@ namespace Cydevex.JukeDoX.Documents.Excel
                 rectangle = rect;
             }
 
-            public bool Check(int column, int row) => rectangle.Contains(column, row);
+            // Both edges count, as GetRight and GetBottom size the sheet: a one-cell anchor's
+            // zero-size rectangle still covers its own cell.
+            public bool Check(int column, int row) => column >= rectangle.Left && column <= rectangle.Right && row >= rectangle.Top && row <= rectangle.Bottom;
             public int GetRight() => rectangle.Right;
             public int GetBottom() => rectangle.Bottom;
             public Stream GetImage()

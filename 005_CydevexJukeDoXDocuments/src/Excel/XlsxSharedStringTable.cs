@@ -31,7 +31,7 @@ namespace Cydevex.JukeDoX.Documents.Excel
             int start = (int)pr.BaseTextStartIndex.Value;
             int len = (int)pr.EndingBaseIndex.Value - (int)pr.BaseTextStartIndex.Value;
 
-            return Tuple.Create(start, len);
+            return System.Tuple.Create(start, len);
         }
     }
 
@@ -62,7 +62,7 @@ namespace Cydevex.JukeDoX.Documents.Excel
         internal static string GetText(this SharedStringItem ssi)
         {
             var result = ssi.Elements()
-                .Where(e => e is Text || e is Run)
+                .Where(e => e is global::DocumentFormat.OpenXml.Spreadsheet.Text || e is Run)
                 .Select(e => e.InnerText);
             return string.Concat(result);
         }

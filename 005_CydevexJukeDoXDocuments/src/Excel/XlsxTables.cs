@@ -1,4 +1,3 @@
-using Cydevex.JukeDoX.DocumentViewers;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 

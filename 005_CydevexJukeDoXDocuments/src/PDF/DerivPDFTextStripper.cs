@@ -6,7 +6,6 @@ using org.apache.pdfbox.pdmodel.interactive.documentnavigation.outline;
 using org.apache.pdfbox.text;
 using Serilog;
 using Serilog.Events;
-using Cydevex.JukeDoX.Logging;
 using System;
 using System.Runtime.CompilerServices;
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using org.apache.pdfbox.pdmodel;
 using org.apache.pdfbox.pdmodel.interactive.documentnavigation.outline;
-using Cydevex.JukeDoX.Logging;
 
 
 namespace Cydevex.JukeDoX.Documents.PDF

@@ -7,7 +7,6 @@ using org.apache.pdfbox.text;
 using Serilog;
 using Serilog.Events;
 using Cydevex.JukeDoX.Documents.PowerPoint;
-using Cydevex.JukeDoX.Logging;
 using System;
 using System.Linq;
 

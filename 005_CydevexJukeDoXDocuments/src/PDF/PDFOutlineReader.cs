@@ -1,4 +1,3 @@
-using Dinkey.Infrastructure;
 using org.apache.pdfbox.pdmodel;
 using org.apache.pdfbox.pdmodel.interactive.documentnavigation.destination;
 using org.apache.pdfbox.pdmodel.interactive.documentnavigation.outline;
@@ -97,7 +96,7 @@ namespace Cydevex.JukeDoX.Documents.PDF
             // then skips it.
             if (String.IsNullOrWhiteSpace(text_before_bookmark)) return null;
 
-            return new PDFOutline(from: null, to: f, level: 0, body: text_before_bookmark, outline: pdf);
+            return new PDFOutline(from: null, to: f, level: 0, text: text_before_bookmark, pdf: pdf);
         }
 
         /// <summary>
@@ -162,7 +161,7 @@ namespace Cydevex.JukeDoX.Documents.PDF
             // Example: region below c is "Title\nA\nB\n" and region below next is "B\n", so the
             // body is "Title\nA\n".
             string body = SubtractString(title, body_end);
-            return new PDFOutline(from: c, to: next, level: level, body: body, outline: pdf);
+            return new PDFOutline(from: c, to: next, level: level, text: body, pdf: pdf);
         }
 
         private IChapter StripFromOtherepage(PDOutlineItem c, Int32 firstPagenum, PDOutlineItem next, Int32 lastPageNum, Int32 level)
@@ -185,7 +184,7 @@ namespace Cydevex.JukeDoX.Documents.PDF
             }
             sb.AppendLine(body_end);
 
-            return new PDFOutline(from: c, to: next, level: level, body: sb.ToString(), outline: pdf);
+            return new PDFOutline(from: c, to: next, level: level, text: sb.ToString(), pdf: pdf);
         }
 
         private IEnumerable<string> GetContentsBetweenPages(Int32 startPageNum, Int32 endPageNum)

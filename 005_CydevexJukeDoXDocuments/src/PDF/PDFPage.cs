@@ -1,4 +1,3 @@
-using Dinkey.Infrastructure;
 using org.apache.pdfbox.cos;
 using org.apache.pdfbox.pdmodel;
 using org.apache.pdfbox.pdmodel.graphics.image;

@@ -45,7 +45,7 @@ namespace Cydevex.JukeDoX.Documents.PowerPoint
         {
             // The outermost slide ancestor supplies the SlidePart that resolves image relationship
             // ids.
-            var sl = this.shapeTree.Ancestors<Slide>().LastOrDefault();
+            var sl = this.shapeTree.Ancestors<global::DocumentFormat.OpenXml.Presentation.Slide>().LastOrDefault();
             // A tree not attached to a slide has no part to resolve images against, so nothing is
             // returned.
             if (sl == null)

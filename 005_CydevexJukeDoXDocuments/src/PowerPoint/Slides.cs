@@ -57,11 +57,11 @@ namespace Cydevex.JukeDoX.Documents.PowerPoint
 
             // The owning slide is needed to resolve image relationship ids; a tree not attached to
             // a slide gives no images.
-            var slide = shapeTree.Ancestors<DocumentFormat.OpenXml.Presentation.Slide>().LastOrDefault();
+            var slide = shapeTree.Ancestors<global::DocumentFormat.OpenXml.Presentation.Slide>().LastOrDefault();
             if (slide == null) yield break;
 
             SlidePart slidePart = slide.SlidePart;
-            var pictures = shapeTree.Descendants<DocumentFormat.OpenXml.Presentation.Picture>();
+            var pictures = shapeTree.Descendants<global::DocumentFormat.OpenXml.Presentation.Picture>();
 
             foreach (var pic in pictures)
             {

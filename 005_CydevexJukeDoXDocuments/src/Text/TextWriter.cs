@@ -60,10 +60,14 @@ namespace Cydevex.JukeDoX.Documents.Text
         {
             var sb = new StringBuilder();
             var util = new TextUtil();
-            // Heading and body are joined with no separator between them.
             foreach (var s in util.Split(tb.Heading.Text))
             {
                 sb.Append(s);
+            }
+            // The heading keeps a line of its own, so it is not glued to the body.
+            if (sb.Length > 0 && sb[sb.Length - 1] != '\n')
+            {
+                sb.AppendLine();
             }
             foreach (var s in util.Split(tb.Texts.Text))
             {

@@ -50,6 +50,7 @@ namespace Cydevex.JukeDoX.Documents.Word
         int X;
         int Y;
         string id;
+        uint pictureId;
 
         
         private void AddImage()
@@ -63,6 +64,8 @@ namespace Cydevex.JukeDoX.Documents.Word
             ip.FeedData(this.s);
 
             this.id = mdp.GetIdOfPart(ip);
+            // Each picture in the document needs its own id; every writer adds one image part.
+            this.pictureId = (uint)this.mdp.ImageParts.Count();
         }
 
         //画像の大きさ算出
@@ -118,7 +121,7 @@ namespace Cydevex.JukeDoX.Documents.Word
 
         private D_DW.DocProperties GetDocProperty() 
         {
-            D_DW.DocProperties docProperty = new D_DW.DocProperties() { Id = 1U, Name = "画像", Description = "画像" };
+            D_DW.DocProperties docProperty = new D_DW.DocProperties() { Id = pictureId, Name = "画像", Description = "画像" };
 
             return docProperty;
         }
@@ -236,7 +239,7 @@ namespace Cydevex.JukeDoX.Documents.Word
         private D_DP.NonVisualPictureProperties GetNVPP()
         {
             var nvpp = new D_DP.NonVisualPictureProperties();
-            var nvdp = new D_DP.NonVisualDrawingProperties() { Id = 0U, Name = "画像", Description = "画像" };
+            var nvdp = new D_DP.NonVisualDrawingProperties() { Id = pictureId, Name = "画像", Description = "画像" };
             var nvpdp = new D_DP.NonVisualPictureDrawingProperties();
             var pLocks = new D_D.PictureLocks() { NoChangeAspect = true, NoChangeArrowheads = true };
             nvpdp.Append(new D_D.PictureLocks[] { pLocks });

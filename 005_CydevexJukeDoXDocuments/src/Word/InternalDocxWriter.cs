@@ -43,18 +43,18 @@ namespace Cydevex.JukeDoX.Documents.Word
                     p.Remove();
                 }
 
+                // The template's section properties must stay the body's last element, so new
+                // elements go in before them.
+                var sectPr = body.GetFirstChild<SectionProperties>();
                 foreach (var element in GetTopElements())
                 {
                     // GetTable returns null only if a chapter typed Table does not implement
                     // ITable, which then throws earlier; the check skips such null entries.
                     if (element != null)
                     {
-                        body.Append(element);
+                        body.InsertBefore(element, sectPr);
                     }
                 }
-                // Elements are appended after whatever the template body still holds, so a
-                // trailing section-properties element from the template ends up before the new
-                // content.
                 doc.MainDocumentPart.Document.Save();
             }
         }
@@ -63,9 +63,9 @@ namespace Cydevex.JukeDoX.Documents.Word
         {
             foreach (var chapter in data.Chapters)
             {
-                if (chapter.Type == ChapterType.Text)
+                if (chapter.Type == ChapterType.TextBlock)
                 {
-                    // A chapter typed Text that is not an ITextBlock becomes null here and throws
+                    // A chapter typed TextBlock that is not an ITextBlock becomes null here and throws
                     // inside GetParagraphs.
                     foreach (var paragraph in GetParagraphs(chapter as ITextBlock))
                     {
@@ -99,7 +99,7 @@ namespace Cydevex.JukeDoX.Documents.Word
 
             var p = new Paragraph();
             var run = new Run();
-            var t = new Text { Text = text };
+            var t = new global::DocumentFormat.OpenXml.Wordprocessing.Text { Text = text };
             run.Append(t);
             p.Append(run);
 
@@ -144,7 +144,7 @@ namespace Cydevex.JukeDoX.Documents.Word
             {
                 var p = new Paragraph();
                 var run = new Run();
-                var text = new Text { Text = t.Trim() };
+                var text = new global::DocumentFormat.OpenXml.Wordprocessing.Text { Text = t.Trim() };
                 run.Append(text);
                 p.Append(run);
 
@@ -170,7 +170,7 @@ namespace Cydevex.JukeDoX.Documents.Word
             var tableCellProperties = new TableCellProperties(new OpenXmlElement[] { cw });
             var tablecell = new TableCell();
 
-            var p = new Paragraph(new Run(new Text(c.Text.Trim())));
+            var p = new Paragraph(new Run(new global::DocumentFormat.OpenXml.Wordprocessing.Text(c.Text.Trim())));
             tablecell.Append(tableCellProperties);
             tablecell.Append(p);
             return tablecell;

@@ -3,6 +3,7 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace Cydevex.JukeDoX.Documents.Word
@@ -55,7 +56,7 @@ namespace Cydevex.JukeDoX.Documents.Word
             // Drops the ruby annotation runs and keeps the base text. Only Text elements count, so
             // tabs and breaks are omitted.
             var runs = p.GetRuns().Where(r => !r.Ancestors<RubyContent>().Any());
-            var texts = runs.SelectMany(r => r.Elements<Text>());
+            var texts = runs.SelectMany(r => r.Elements<global::DocumentFormat.OpenXml.Wordprocessing.Text>());
             return string.Concat(texts.Select(r => r.InnerText));
         }
 
@@ -63,8 +64,17 @@ namespace Cydevex.JukeDoX.Documents.Word
         {
             // The mirror of GetText: it drops the ruby base and keeps the annotation text instead.
             var runs = p.GetRuns().Where(r => !r.Ancestors<RubyBase>().Any());
-            var texts = runs.SelectMany(r => r.Elements<Text>());
+            var texts = runs.SelectMany(r => r.Elements<global::DocumentFormat.OpenXml.Wordprocessing.Text>());
             return string.Concat(texts.Select(r => r.InnerText));
+        }
+
+        /// <summary>
+        /// The streams of the paragraph's pictures, as ImageGetter finds them; each is opened on
+        /// enumeration and belongs to the caller.
+        /// </summary>
+        public static IEnumerable<Stream> GetImages(this Paragraph p)
+        {
+            return ImageGetter.ImageProviders(p).Select(i => i.GetImage());
         }
     }
 }

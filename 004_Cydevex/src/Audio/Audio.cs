@@ -36,16 +36,17 @@ namespace Cydevex.Audio
 
         public Single Volume
         {
-            get { return dout.Volume; }
+            get { return volume; }
             set
             {
                 // Single.Epsilon is the smallest positive float, so only an exactly equal value is
                 // skipped.
-                if (Math.Abs(value - dout.Volume) < Single.Epsilon)
+                if (Math.Abs(value - volume) < Single.Epsilon)
                 {
                     return;
                 }
-                dout.Volume = value;
+                volume = value;
+                if (output is not null) output.Volume = value;
                 RaisePropertyChanged();
             }
         }
@@ -54,6 +55,9 @@ namespace Cydevex.Audio
 
         readonly DirectSoundOut dout = new DirectSoundOut();
         WaveStream stream;
+        // DirectSoundOut takes no volume but 1, so the samples are scaled on their way to it.
+        VolumeWaveProvider16 output;
+        Single volume = 1f;
 
         public void Open(String file)
         {
@@ -62,7 +66,8 @@ namespace Cydevex.Audio
             var mf = new MediaFoundationReader(file);
             // The file is wrapped so the device never reaches its end.
             stream = new LoopStream(mf);
-            dout.Init(stream); //初期化
+            output = new VolumeWaveProvider16(stream) { Volume = volume };
+            dout.Init(output); //初期化
         }
         public void Pause()
         {
@@ -245,12 +250,13 @@ namespace Cydevex.Audio
 
         /// <summary>
         /// Setting.Codec must be one that SupportedEndcoders lists, otherwise no engine exists and
-        /// this throws. The path needs a directory part, because a bare file name yields an empty
-        /// directory that CreateDirectory rejects.
+        /// this throws NotSupportedException. The path needs a directory part, because a bare file
+        /// name yields an empty directory that CreateDirectory rejects.
         /// </summary>
         public void Save(IWaveProvider wave, String path)
         {
-            var engine = SelectEngine();
+            var engine = SelectEngine()
+                ?? throw new NotSupportedException($"{Setting.Codec.GetName()} のエンコードは有効になっていません");
             var dir = Path.GetDirectoryName(path);
             if (!Directory.Exists(dir))
             {

@@ -1,4 +1,3 @@
-using NAudio.FileFormats.Mp3;
 using NAudio.MediaFoundation;
 using NAudio.Wave;
 using System;

@@ -180,7 +180,7 @@ namespace Cydevex.Voices.Hitachi
 
             public int GetHashCode(HitVoiceDicListWordExResult obj)
             {
-                return obj.Word.GetHashCode();
+                return StringComparer.InvariantCulture.GetHashCode(obj.Word);
             }
         }
 

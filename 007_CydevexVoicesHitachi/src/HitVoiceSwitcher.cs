@@ -338,13 +338,13 @@ namespace Cydevex.Voices.Hitachi
         }
 
         /// <summary>
-        /// Null or whitespace leaves all sign settings untouched. Otherwise every sign in SignA is
-        /// set on both engines: 1 if it occurs in signs, 0 if not. A sign missing from the string
-        /// is therefore switched off. Return codes are discarded.
+        /// Null leaves all sign settings untouched. Otherwise every sign in SignA is set on both
+        /// engines: 1 if it occurs in signs, 0 if not. A sign missing from the string is therefore
+        /// switched off, and an empty string switches every sign off. Return codes are discarded.
         /// </summary>
         public void SetReadSigns(string signs)
         {
-            if (string.IsNullOrWhiteSpace(signs))
+            if (signs == null)
             {
                 return;
             }

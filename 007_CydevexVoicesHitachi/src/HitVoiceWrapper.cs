@@ -41,7 +41,7 @@ namespace Cydevex.Voices.Hitachi
             // stay allocated until HVTermLib has run.
             this.buffer = Marshal.AllocCoTaskMem(filesize);
 
-            this.DLL.HVInitLib(this.buffer);
+            ret = this.DLL.HVInitLib(this.buffer);
 
             if (ret != 0)
             {

@@ -48,9 +48,8 @@ namespace Cydevex.Voices.Hitachi
         private readonly IList<IList<HitachiDitReadingElement>> Items;
 
         /// <summary>
-        /// Each group is a run of Char elements plus the separator that follows it, if any. After
-        /// that, the scan skips to the next Space element, and because the string constructor never
-        /// produces a Space, parsing usually stops after the first separator.
+        /// Each group is a run of Char elements plus the separator that follows it, if any. The scan
+        /// then goes on after that separator.
         /// </summary>
         private IEnumerable<IList<HitachiDitReadingElement>> SplitSeparater(IList<HitachiDitReadingElement> orig)
         {
@@ -61,7 +60,7 @@ namespace Cydevex.Voices.Hitachi
                 seq = seq.SkipWhile(s => s.ElementType == ElementType.Char);
                 buff.AddRange(seq.Take(1));
                 yield return buff;
-                seq = seq.SkipWhile(s => s.ElementType != ElementType.Space);
+                seq = seq.Skip(1);
             }
         }
 

@@ -30,5 +30,15 @@ namespace Cydevex.Voices.Hitachi
         /// HitachiV4.dllの格納位置
         /// </summary>
         string HitachiV4DllPath { get; set; }
+
+        /// <summary>
+        /// 発音記号辞書ファイルのパス
+        /// </summary>
+        string HitachiSymPath { get; set; }
+
+        /// <summary>
+        /// 辞書のバックアップフォルダのパス
+        /// </summary>
+        string HitachiDictBackupFolder { get; set; }
     }
 }

@@ -160,13 +160,13 @@ namespace Cydevex.Voices.Hitachi.Expert
         }
         /// <summary>
         /// Dictionary now returns a new collection, so anything bound to the old one stops seeing
-        /// changes. IsDirty is not cleared here.
+        /// changes. IsDirty is cleared, because the collection matches the file again.
         /// </summary>
         public void Reset()
         {
             var reader = new SymDictionaryReader(set);
             this.dictionary = new SymDictionary(reader.GetEntries(set.HitachiSymPath));
-
+            IsDirty = false;
         }
 
         private string GetBackupPath()

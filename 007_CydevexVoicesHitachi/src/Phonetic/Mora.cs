@@ -115,7 +115,7 @@ namespace Cydevex.Voices.Hitachi.Phonetic {
             k = k.Trim();
 
             if (!k.IsNormalized()) {
-                k.Normalize();
+                k = k.Normalize();
             }
 
             if (_Kana != k) {

@@ -22,6 +22,12 @@ namespace Cydevex.Voices.Hitachi.GUI
             this.Close();
         }
 
+        private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // ListBox.SelectedItems cannot be bound; Delete reads this live list.
+            VM.SelectedItems = ((ListBox)sender).SelectedItems;
+        }
+
         private void ListBoxItem_MouseEnter(object sender, MouseEventArgs e)
         {
             // Dragging with the left button held selects each item the pointer enters; items are

@@ -9,7 +9,13 @@ namespace Cydevex.JukeDoX.FileList
     /// </summary>
     public class FileList : BindingList<FileListItem>
     {
-
+        /// <summary>
+        /// Saves the list as a playlist, with the index of the chosen item.
+        /// </summary>
+        public void Save(string path, int index)
+        {
+            new FileListWriter(path, this, index).WriteItems();
+        }
 
         public void Move(int oldIndex, int newIndex)
         {

@@ -242,7 +242,8 @@ namespace Cydevex.Voices.Hitachi.GUI.ViewModel
 			string sym = data.GetHitVoice().MakeSym(OriginalString);
             // The existing HitachiSym is updated in place rather than replaced, so the
             // PhoneticSymbolString setter and its selection reset are not triggered.
-            PhoneticSymbolString.String = sym;
+            // MakeSym gives null when the engine fails; that leaves no symbols.
+            PhoneticSymbolString.String = sym ?? string.Empty;
 		}
 
 		/// <summary>
@@ -362,6 +363,8 @@ namespace Cydevex.Voices.Hitachi.GUI.ViewModel
                 defEntry.Sym = PhoneticSymbolString.ToString();
                 data.GetSymManager().TryRegister(defEntry, CheckOverWrite);
             }
+			// This one instance serves every edit, so the next one starts unsaved.
+			Saved = false;
 		}
 
 		/// <summary>

@@ -1,7 +1,6 @@
 using Cydevex.Voices.Nuance.UserDictionary;
 using Cydevex.Voices.Nuance.SAPI;
 using Cydevex.Voices.Hitachi;
-using Cydevex.Voices.Nuance.GUI.Properties;
 
 namespace Cydevex.Voices.Nuance.GUI.Model
 {

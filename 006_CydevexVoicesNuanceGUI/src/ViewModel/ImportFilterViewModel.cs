@@ -98,6 +98,8 @@ namespace Cydevex.Voices.Nuance.GUI.ViewModel
         /// </summary>
         public void Reset(IEnumerable<VoiceDictionaryEntry> es)
         {
+            // A window closed without Continue or Cancel imports nothing, not the last import.
+            Result = null;
             Entries = new ObservableCollection<ImportEntry>(ImportLogic.CreateEntries(model, es));
         }
 

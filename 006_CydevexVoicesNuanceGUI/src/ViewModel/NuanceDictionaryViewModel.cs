@@ -40,16 +40,16 @@ namespace Cydevex.Voices.Nuance.GUI.ViewModel
             // first so the list is not empty.
             if (this.IsInDesignMode)
             {
-                var v = new VoiceDictionaryEntry() { Word = "サンプル", Reading = "サンプル", Kind = NuanceEntryUtility.GetOrthographicKind() };
+                var v = new VoiceDictionaryEntry() { Word = "サンプル", Reading = "サンプル", Kind = NuanceDictionaryEntryUtil.GetOrthographicKind() };
                 DictMan.Dictionary.Register(v);
                 SetEntryNotations();
             } else
             {
                 SetEntryNotations();
             }
-            // Relies on SetEntryNotations having filled EntryNotations; if LanguageCode was null
-            // it returns early, EntryNotations stays null and FirstOrDefault throws.
-            EntryNotation = EntryNotations.FirstOrDefault().Item2;
+            // SetEntryNotations leaves EntryNotations null when there is no dictionary; the
+            // notation then stays Orthographic.
+            EntryNotation = EntryNotations?.FirstOrDefault()?.Item2 ?? EntryNotation.Orthographic;
             // Add and Edit only send messages; DialogManager, registered in the locator, opens the
             // matching dialog.
             Add = new RelayCommand(() => MessengerInstance.Send(new AddEntryMessage(EntryNotation)));

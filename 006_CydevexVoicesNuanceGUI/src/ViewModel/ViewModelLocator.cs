@@ -1,10 +1,9 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Ioc;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Cydevex.Voices.Hitachi;
 using Cydevex.Voices.Nuance.GUI.Dialog;
 using Cydevex.Voices.Nuance.GUI.Model;
-using Cydevex.Voices.Nuance.GUI.Properties;
 using Cydevex.Voices.Nuance.UserDictionary;
 using System.Windows;
 

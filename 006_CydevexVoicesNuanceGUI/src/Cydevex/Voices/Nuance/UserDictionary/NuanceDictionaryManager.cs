@@ -177,7 +177,8 @@ namespace Cydevex.Voices.Nuance.UserDictionary
                 var backup = f.GetBackupPath(d.LanguageCode);
                 using (var w = new DictionaryWriter(backup))
                 {
-                    w.Write(d);
+                    // The version in the file, before this save.
+                    w.Write(new NuanceDictionary(d.LanguageCode, d.Path));
                 }
             }
             catch (Exception err)

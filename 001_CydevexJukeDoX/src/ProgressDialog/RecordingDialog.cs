@@ -153,7 +153,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
                 case RecordingState.ParseStarted:
                     OnParseStarted( );
                     break;
-                case RecordingState.RecodedStarted:
+                case RecordingState.RecordStarted:
                     OnRecoredStarted( );
                     break;
                 case RecordingState.RecordProgressing:
@@ -162,7 +162,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
                 case RecordingState.EncodeStarted:
                     OnEncodeStarted( );
                     break;
-                case RecordingState.FullFinished:
+                case RecordingState.Finished:
                     OnFinished( );
                     break;
                 default:

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Cydevex.Activation;
+using Cydevex.Audio;
+using Cydevex.JukeDoX.Activation;
+using Cydevex.JukeDoX.Documents;
+using Cydevex.JukeDoX.Recording;
+using Cydevex.Voices;
+using Serilog;
+
+namespace Cydevex.JukeDoX
+{
+    /// <summary>
+    /// Every setting of the program, one object per area, each the one instance that the pages
+    /// bind to. Built with the defaults, then with what SaveAll wrote at the last run laid over
+    /// them (Settings.xml in the user folder). Each area is saved as its public read-write
+    /// properties whose type converts to and from a string; the others keep their defaults.
+    /// </summary>
+    public class SettingManager
+    {
+        /// <summary>
+        /// Where the engine stand-ins and their data lie: the program's own folder, not a choice
+        /// of the user, so they are not saved.
+        /// </summary>
+        private static readonly string[] notSaved =
+        {
+            nameof(VoiceSetting.HitachiV3DataPath), nameof(VoiceSetting.HitachiV4DataPath),
+            nameof(VoiceSetting.HitachiV3DllPath), nameof(VoiceSetting.HitachiV4DllPath),
+        };
+
+        public SettingManager()
+        {
+            ActivateConfig = new ActivateConfig();
+            VoiceSetting = new VoiceSetting();
+            EncoderSetting = new EncodeSetting();
+            RecordSetting = new RecordingSetting();
+            ReaderSetting = new ReaderSetting();
+            ReadingSetting = new ReadingSetting();
+            ViewSetting = new ViewSetting { ZoomRatio = 1 };
+            Load();
+        }
+
+        public static string SettingPath { get; } = Path.Combine(Folders.GetUserLocalJukeDoXFolder(), "Settings.xml");
+
+        public IActivationConfig ActivateConfig { get; }
+
+        public VoiceSetting VoiceSetting { get; }
+
+        public EncodeSetting EncoderSetting { get; }
+
+        public RecordingSetting RecordSetting { get; }
+
+        public ReaderSetting ReaderSetting { get; }
+
+        public ReadingSetting ReadingSetting { get; }
+
+        public ViewSetting ViewSetting { get; }
+
+        private IEnumerable<object> Areas
+        {
+            get { return new object[] { VoiceSetting, EncoderSetting, RecordSetting, ReaderSetting, ReadingSetting, ViewSetting }; }
+        }
+
+        public void SaveAll()
+        {
+            var root = new XElement("Settings",
+                Areas.Select(a => new XElement(a.GetType().Name,
+                    Saved(a).Select(p => new { p.Name, Value = p.GetValue(a) })
+                        .Where(x => x.Value != null)
+                        .Select(x => new XElement(x.Name, Converter(a, x.Name).ConvertToInvariantString(x.Value))))));
+            Directory.CreateDirectory(Path.GetDirectoryName(SettingPath));
+            root.Save(SettingPath);
+            Log.Logger.Here().Information("Settings saved to {Path}.", SettingPath);
+        }
+
+        private void Load()
+        {
+            if (!File.Exists(SettingPath))
+                return;
+            XElement root;
+            try
+            {
+                root = XElement.Load(SettingPath);
+            }
+            catch (Exception e)
+            {
+                Log.Logger.Here().Warning(e, "Settings {Path} unreadable; the defaults stay.", SettingPath);
+                return;
+            }
+            foreach (var a in Areas)
+            {
+                var section = root.Element(a.GetType().Name);
+                if (section == null)
+                    continue;
+                foreach (var p in Saved(a))
+                {
+                    var e = section.Element(p.Name);
+                    if (e == null)
+                        continue;
+                    try
+                    {
+                        p.SetValue(a, Converter(a, p.Name).ConvertFromInvariantString(e.Value));
+                    }
+                    catch (Exception x)
+                    {
+                        // One bad value keeps its default; the rest still load.
+                        Log.Logger.Here().Warning(x, "Setting {Area}.{Name} = {Value} not loaded.", a.GetType().Name, p.Name, e.Value);
+                    }
+                }
+            }
+        }
+
+        private static IEnumerable<PropertyInfo> Saved(object area)
+        {
+            return area.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0)
+                .Where(p => !notSaved.Contains(p.Name))
+                .Where(p =>
+                {
+                    var c = Converter(area, p.Name);
+                    return c.CanConvertFrom(typeof(string)) && c.CanConvertTo(typeof(string));
+                });
+        }
+
+        private static TypeConverter Converter(object area, string name)
+        {
+            return TypeDescriptor.GetProperties(area)[name].Converter;
+        }
+    }
+}

@@ -1,6 +1,9 @@
 using System;
 using Cydevex.Audio;
 using Cydevex.JukeDoX.Activation;
+using Cydevex.JukeDoX.Reading;
+using Cydevex.JukeDoX.Recording;
+using Cydevex.Voices;
 using Cydevex.Voices.Hitachi;
 
 namespace Cydevex.JukeDoX
@@ -18,6 +21,9 @@ namespace Cydevex.JukeDoX
             Document = new DocumentManager(setting.ReaderSetting);
             Hitachi = new HitVoiceControl(setting.VoiceSetting);
             Encoder = new VoiceEncoder(setting.EncoderSetting);
+            Voices = new VoiceControl(Hitachi, setting.VoiceSetting);
+            Reader = new ReadingController(Voices, setting.VoiceSetting, setting.ReadingSetting, new TagList(), new VoicePlayer(new AudioMessageBox()));
+            Recorders = new RecorderFactory(Reader, Voices, setting, Encoder);
         }
 
         public SettingManager Setting { get; }
@@ -30,8 +36,24 @@ namespace Cydevex.JukeDoX
 
         public VoiceEncoder Encoder { get; }
 
+        /// <summary>
+        /// The Hitachi, Windows and Nuance voices.
+        /// </summary>
+        public VoiceControl Voices { get; }
+
+        /// <summary>
+        /// Reads aloud, through the one player of the program.
+        /// </summary>
+        public ReadingController Reader { get; }
+
+        /// <summary>
+        /// Makes the recorder for each record request.
+        /// </summary>
+        public RecorderFactory Recorders { get; }
+
         public void Dispose()
         {
+            Reader.Dispose();
             Hitachi.Dispose();
         }
     }

@@ -11,6 +11,7 @@ using Cydevex.JukeDoX.Activation;
 using Cydevex.JukeDoX.Documents;
 using Cydevex.JukeDoX.Recording;
 using Cydevex.Voices;
+using Cydevex.Voices.Nuance.UserDictionary;
 using Serilog;
 
 namespace Cydevex.JukeDoX
@@ -41,7 +42,8 @@ namespace Cydevex.JukeDoX
             RecordSetting = new RecordingSetting();
             ReaderSetting = new ReaderSetting();
             ReadingSetting = new ReadingSetting();
-            ViewSetting = new ViewSetting { ZoomRatio = 1 };
+            ViewSetting = NewViewSetting();
+            NuanceSetting = new NuanceSetting();
             Load();
         }
 
@@ -61,10 +63,74 @@ namespace Cydevex.JukeDoX
 
         public ViewSetting ViewSetting { get; }
 
+        /// <summary>
+        /// The Nuance voices' dictionary folders, voice, rate and volume (006).
+        /// </summary>
+        public NuanceSetting NuanceSetting { get; }
+
         private IEnumerable<object> Areas
         {
-            get { return new object[] { VoiceSetting, EncoderSetting, RecordSetting, ReaderSetting, ReadingSetting, ViewSetting }; }
+            get { return new object[] { VoiceSetting, EncoderSetting, RecordSetting, ReaderSetting, ReadingSetting, ViewSetting, NuanceSetting }; }
         }
+
+        #region Page resets: each page's values back to the defaults, in the objects the pages are bound to
+
+        public void ResetHitachSetting()
+        {
+            Reset(VoiceSetting, new VoiceSetting(), nameof(VoiceSetting.HitachiKind), nameof(VoiceSetting.HitachiSpeed),
+                nameof(VoiceSetting.HitachiPitch), nameof(VoiceSetting.HitachiIntonation), nameof(VoiceSetting.HitachiVolume), nameof(VoiceSetting.HitachiFast));
+        }
+
+        /// <summary>
+        /// The Windows voice goes back to the default voice, the first installed one.
+        /// </summary>
+        public void ResetSAPISetting(VoiceControl vc)
+        {
+            Reset(VoiceSetting, new VoiceSetting(), nameof(VoiceSetting.MSRate), nameof(VoiceSetting.MSVolume));
+            VoiceSetting.MSVoice = vc.MS.GetVoices().FirstOrDefault()?.Name;
+        }
+
+        public void ResetLoadSetting()
+        {
+            Reset(ReaderSetting, new ReaderSetting());
+        }
+
+        public void ResetSaveSetting()
+        {
+            Reset(EncoderSetting, new EncodeSetting(), nameof(EncodeSetting.Codec), nameof(EncodeSetting.Bitrate));
+            Reset(RecordSetting, new RecordingSetting());
+        }
+
+        public void ResetReadingSetting()
+        {
+            Reset(ReadingSetting, new ReadingSetting());
+        }
+
+        public void ResetViewSetting()
+        {
+            Reset(ViewSetting, NewViewSetting());
+        }
+
+        private static ViewSetting NewViewSetting()
+        {
+            return new ViewSetting { ZoomRatio = 1 };
+        }
+
+        /// <summary>
+        /// The named properties of area (all that can be set, when none is named) take their
+        /// values in defaults.
+        /// </summary>
+        private static void Reset(object area, object defaults, params string[] names)
+        {
+            foreach (var p in area.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0)
+                .Where(p => names.Length == 0 || names.Contains(p.Name)))
+            {
+                p.SetValue(area, p.GetValue(defaults));
+            }
+        }
+
+        #endregion
 
         public void SaveAll()
         {

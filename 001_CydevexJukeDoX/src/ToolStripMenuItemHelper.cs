@@ -9,7 +9,7 @@ namespace Cydevex.JukeDoX
     /// Throws unless sender is an item owned by a ContextMenuStrip. Returns null when the source
     /// control is not a T.
     /// </summary>
-    public static T GetSourceControl<T>(object sender) where T : Control
+    public static T GetSourceControl<T>(this object sender) where T : Control
     {
       ToolStripItem targetMI = sender as ToolStripItem;
       ContextMenuStrip targetCMS = targetMI.Owner as ContextMenuStrip;

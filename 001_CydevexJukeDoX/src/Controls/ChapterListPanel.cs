@@ -87,6 +87,10 @@ namespace Cydevex.JukeDoX.Controls {
             if (e.PropertyName == "CurrentDocument") {
                 var chapters = this.document.CurrentDocument?.Chapters;
 
+                // Mono maps the Name column to a property of the list's schema (taken from its
+                // first item's type) by position, once: the grid is bound again to the new list,
+                // which maps the column by name.
+                this.dataGridView.DataSource = null;
                 if (chapters != null) {
                     this.bindingSource.DataSource = chapters;
                 } else {
@@ -94,6 +98,7 @@ namespace Cydevex.JukeDoX.Controls {
                     // Name column stays bound.
                     this.bindingSource.DataSource = typeof(IChapter);
                 }
+                this.dataGridView.DataSource = this.bindingSource;
             } else if (e.PropertyName == "CurrentChapter") {
                 var ch = this.document.CurrentChapter;
 

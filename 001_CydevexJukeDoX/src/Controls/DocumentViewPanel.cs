@@ -117,11 +117,13 @@ namespace Cydevex.JukeDoX.Controls
       // Call this once per setting object, because each call adds another handler.
       this.setting.PropertyChanged += this.Setting_PropertyChanged;
 
-      // The handler reports only later changes, so the current zoom is copied to both panels here.
-      // For example, a ZoomRatio of 1.5 replaces the designer's 1F.
+      // The handler reports only later changes, so the current zoom and image choice are copied to
+      // both panels here. For example, a ZoomRatio of 1.5 replaces the designer's 1F.
       float zoom = this.setting.ZoomRatio;
       this.textBlockViewPanel.ZoomFactor = zoom;
       this.tableViewPanel.ZoomFactor = zoom;
+      this.textBlockViewPanel.ShowImage = this.setting.ShowImage;
+      this.tableViewPanel.ShowImage = this.setting.ShowImage;
 
       this.textBlockViewPanel.InitGui(tag);
       this.tableViewPanel.InitGui(tag);

@@ -54,6 +54,45 @@ namespace Cydevex.JukeDoX.Controls
             }
         }
 
+        /// <summary>
+        /// Mono's RichTextBox keeps ZoomFactor without drawing it; there the zoom is drawn by
+        /// scaling the font (Font still gives the font as set).
+        /// </summary>
+        public new float ZoomFactor
+        {
+            get => base.ZoomFactor;
+            set
+            {
+                base.ZoomFactor = value;
+                if (DrawsNoZoom)
+                    ApplyZoomFont();
+            }
+        }
+
+        public override System.Drawing.Font Font
+        {
+            get => DrawsNoZoom && unzoomedFont != null ? unzoomedFont : base.Font;
+            set
+            {
+                unzoomedFont = value;
+                if (DrawsNoZoom)
+                    ApplyZoomFont();
+                else
+                    base.Font = value;
+            }
+        }
+
+        private static readonly bool DrawsNoZoom = Type.GetType("Mono.Runtime") != null;
+        private System.Drawing.Font unzoomedFont;
+
+        private void ApplyZoomFont()
+        {
+            base.Font = unzoomedFont;
+            var f = base.Font;
+            if (base.ZoomFactor != 1f)
+                base.Font = new System.Drawing.Font(f.FontFamily, f.Size * base.ZoomFactor, f.Style);
+        }
+
         /// <summary>Sets the tag list used for coloring.</summary>
         /// <param name="tl">The tag list.</param>
         public void Init(TagList tl)

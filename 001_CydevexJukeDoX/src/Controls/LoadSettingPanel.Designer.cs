@@ -203,7 +203,7 @@ namespace Cydevex.JukeDoX.Controls
             // 
             this.checkBoxReplaceRuby.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Left));
             this.checkBoxReplaceRuby.AutoSize = true;
-            this.checkBoxReplaceRuby.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.bindingSource, "ReplaceRuby", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            this.checkBoxReplaceRuby.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.bindingSource, "ReplaceRuby", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.checkBoxReplaceRuby.Location = new System.Drawing.Point(265, 9);
             this.checkBoxReplaceRuby.Name = "checkBoxReplaceRuby";
             this.checkBoxReplaceRuby.Size = new System.Drawing.Size(15, 14);

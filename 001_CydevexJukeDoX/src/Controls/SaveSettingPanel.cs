@@ -78,7 +78,7 @@ namespace Cydevex.JukeDoX.Controls
             {
                 var bitrates = this.encoder.BitRates[codec.Value];
 
-                BitRate br = BitRate.kbps128;
+                BitRate br = BitRate.BR128;
 
                 // Read this before the list is replaced below, because assigning a new DataSource
                 // resets the selection. The old quality is kept only if the new format offers it;

@@ -23,6 +23,9 @@ namespace Cydevex.Voices
         private int _HitachiVolume = 5;
         private double _HitachiFast = 1.0;
         private string _HitachiReadSign = HitachiSign.defaultValue;
+        private string _MSVoice;
+        private int _MSRate = 0;
+        private int _MSVolume = 100;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -43,6 +46,21 @@ namespace Cydevex.Voices
         /// </summary>
         public string HitachiReadSign { get { return _HitachiReadSign; } set { Set(ref _HitachiReadSign, value); } }
 
+        /// <summary>
+        /// Windows 音声の話者名 (null は既定の話者)
+        /// </summary>
+        public string MSVoice { get { return _MSVoice; } set { Set(ref _MSVoice, value); } }
+
+        /// <summary>
+        /// Windows 音声の速度 (-10～10)
+        /// </summary>
+        public int MSRate { get { return _MSRate; } set { Set(ref _MSRate, value); } }
+
+        /// <summary>
+        /// Windows 音声の音量 (0～100)
+        /// </summary>
+        public int MSVolume { get { return _MSVolume; } set { Set(ref _MSVolume, value); } }
+
         public string SaveFolderPath { get; set; } = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
         public string HitachiV3DataPath { get; set; } = Path.Combine(baseDir, "HitVoice", "V3", "data");
         public string HitachiV4DataPath { get; set; } = Path.Combine(baseDir, "HitVoice", "V4", "data");
@@ -50,6 +68,7 @@ namespace Cydevex.Voices
         public string HitachiV4DllPath { get; set; } = Path.Combine(baseDir, "HitVoice", "V4", "hitvoice.so");
         public string HitachiSymPath { get; set; } = Path.Combine(userDir, "HitachiSym.txt");
         public string HitachiDictBackupFolder { get; set; } = Path.Combine(userDir, "Backup");
+        public string MSDictionaryPath { get; set; } = Path.Combine(userDir, "MSDictionary.txt");
 
         private void Set<T>(ref T field, T value, [CallerMemberName] string name = "")
         {

@@ -82,6 +82,7 @@ namespace Cydevex.JukeDoX.Controls
             }
         }
 
+        // Mono draws neither ZoomFactor nor SelectionBackColor.
         private static readonly bool DrawsNoZoom = Type.GetType("Mono.Runtime") != null;
         private System.Drawing.Font unzoomedFont;
 
@@ -259,6 +260,10 @@ namespace Cydevex.JukeDoX.Controls
                 {
                     this.Select(this.ReadingStart, this.ReadingLength);
                     this.SelectionBackColor = this.ReadingColor;
+                    // Mono's RichTextBox does not draw SelectionBackColor; there the passage is
+                    // drawn bold and underlined instead.
+                    if (DrawsNoZoom)
+                        this.SelectionFont = new System.Drawing.Font(base.Font, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Underline);
                 }
             }
             finally
@@ -279,6 +284,8 @@ namespace Cydevex.JukeDoX.Controls
             this.SelectionLength = 0;
             this.SelectAll();
             this.SelectionBackColor = BackColor;
+            if (DrawsNoZoom)
+                this.SelectionFont = base.Font;
         }
 
         /// <summary>キャレットが置かれた位置にあるタグを取得します。</summary>

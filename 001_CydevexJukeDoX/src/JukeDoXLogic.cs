@@ -21,7 +21,7 @@ namespace Cydevex.JukeDoX
             Document = new DocumentManager(setting.ReaderSetting);
             Hitachi = new HitVoiceControl(setting.VoiceSetting);
             Encoder = new VoiceEncoder(setting.EncoderSetting);
-            Voices = new VoiceControl(Hitachi, setting.VoiceSetting);
+            Voices = new VoiceControl(Hitachi, setting.VoiceSetting, setting.NuanceSetting);
             Reader = new ReadingController(Voices, setting.VoiceSetting, setting.ReadingSetting, new TagList(), new VoicePlayer(new AudioMessageBox()));
             Recorders = new RecorderFactory(Reader, Voices, setting, Encoder);
         }

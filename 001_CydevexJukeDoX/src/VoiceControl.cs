@@ -15,11 +15,11 @@ namespace Cydevex.Voices
     /// </summary>
     public class VoiceControl
     {
-        public VoiceControl(HitVoiceControl hitachi, VoiceSetting setting)
+        public VoiceControl(HitVoiceControl hitachi, VoiceSetting setting, NuanceSetting nuanceSetting)
         {
             Hitachi = hitachi;
             MS = new MSVoiceControl(setting);
-            Nuance = new NuanceSAPIVoices(new NuanceSetting());
+            Nuance = new NuanceSAPIVoices(nuanceSetting);
         }
 
         public HitVoiceControl Hitachi { get; }

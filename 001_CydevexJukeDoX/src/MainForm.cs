@@ -268,6 +268,12 @@ namespace Cydevex.JukeDoX
             documentViewPanel.TextSelectionFromPlay += (s, e) => reader.PlayFrom(e.TextSelection);
             documentViewPanel.TableSelectionPlay += (s, e) => reader.Play(e.Selection);
             documentViewPanel.FromTableSelectionPlay += (s, e) => reader.PlayFrom(e.Selection);
+            fileListPanel.FilePlay += (s, e) =>
+            {
+                var d = logic.Document.Open(e.FileListItem).Document;
+                if (d != null)
+                    reader.Play(d);
+            };
             playbackPlayButton.Click += (s, e) => Play();
             playbackPauseButton.Click += (s, e) => reader.Pause();
             playbackStopButton.Click += (s, e) => reader.Stop();
@@ -314,6 +320,8 @@ namespace Cydevex.JukeDoX
             documentViewPanel.TableSelectionRecord += (s, e) => RecordText(() => reader.GetPieces(e.Selection));
             documentViewPanel.FromTableSelectionRecord += (s, e) => RecordText(() => reader.GetPiecesFrom(e.Selection));
             documentViewPanel.TableSelectionPerCellRecord += (s, e) => Record(dialog.GetRecordFolderPath, p => rec.PerCell(e.Selection.Table, e.Selection.GetCells(), p));
+            fileListPanel.FileRecord += (s, e) => RecordFiles(new[] { e.FileListItem });
+            fileListPanel.FileRecordMulti += (s, e) => RecordFiles(e.FileListItems);
             playbackRecordButton.Click += (s, e) =>
             {
                 if (logic.Document.CurrentChapter != null)
@@ -328,6 +336,14 @@ namespace Cydevex.JukeDoX
                 Record(() => dialog.GetMultiRecordPath(name), p => logic.Recorders.Split(chapters, p));
             else
                 Record(() => dialog.GetRecordPath(name), p => logic.Recorders.Chapters(chapters, p));
+        }
+
+        /// <summary>The files' documents, every chapter in list order, in one file.</summary>
+        private void RecordFiles(IEnumerable<FileListItem> items)
+        {
+            var chapters = items.Select(i => logic.Document.Open(i).Document).Where(d => d != null).SelectMany(d => d.Chapters).ToList();
+            if (chapters.Count > 0)
+                RecordChapters(chapters, false);
         }
 
         private void RecordText(Func<List<Reading.ReadingPiece>> pieces)

@@ -139,6 +139,10 @@ namespace Cydevex.Tests.Reading
                 Assert.Equal(new[] { "かく", "あ。", "い", "う" }, read.Select(p => p.Info.TextToRead));
                 Assert.Equal(new[] { 0, 2, 4 }, seen);
                 Assert.Equal(-1, box.ReadingStart);
+
+                // The file list's "このファイルを再生" reads the whole document.
+                var grid = (DataGridView)form.Controls.Find("dataGridViewFiles", true)[0];
+                Assert.Equal(new[] { "かく", "あ。", "い", "う", "き", "え" }, ReadAll(() => grid.ContextMenuStrip.Items["playFileToolStripMenuItem"].PerformClick()));
             }
         }
 

@@ -153,6 +153,19 @@ namespace Cydevex.Tests.MainWindow
         }
 
         [Fact]
+        public void AWordTableReadAsAGridIsListedBesideTheTextChapters()
+        {
+            using (var w = new Window())
+            {
+                w.Logic.Setting.ReaderSetting.DocxTableAsTable = true;
+                w.Call("OpenDocuments", new object[] { new[] { Fixtures.Docx() } });
+                Assert.Equal(3, w.Chapters.Length);
+                w.Choose("dataGridView", 2);
+                Assert.Equal(new[] { "A2", "B2" }, w.Rows("dataGridViewTable")[1].Take(2));
+            }
+        }
+
+        [Fact]
         public void FilesMoveAndAreDeletedAndThePlaylistKeepsTheirOrder()
         {
             var paths = new[] { "a", "b", "c", "d" }.Select(n => Txt(n, n + ".txt")).ToArray();

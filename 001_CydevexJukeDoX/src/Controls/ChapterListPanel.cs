@@ -87,12 +87,13 @@ namespace Cydevex.JukeDoX.Controls {
             if (e.PropertyName == "CurrentDocument") {
                 var chapters = this.document.CurrentDocument?.Chapters;
 
-                // Mono maps the Name column to a property of the list's schema (taken from its
-                // first item's type) by position, once: the grid is bound again to the new list,
-                // which maps the column by name.
+                // Mono maps the Name column to a property of the list's schema by position, once:
+                // the grid is bound again to the new list, which maps the column by name.
                 this.dataGridView.DataSource = null;
                 if (chapters != null) {
-                    this.bindingSource.DataSource = chapters;
+                    // Mono takes an untyped list's row type from its first item: a list typed by
+                    // IChapter reads every row through IChapter.
+                    this.bindingSource.DataSource = chapters.ToArray();
                 } else {
                     // A type as DataSource gives an empty list with the IChapter schema, so the
                     // Name column stays bound.
@@ -140,6 +141,27 @@ namespace Cydevex.JukeDoX.Controls {
             this.dataGridView[e.ColumnIndex, e.RowIndex].Selected = true;
 
             e.ContextMenuStrip = this.contextMenuStripCell;
+        }
+
+        private void dataGridView_MouseDown( object sender, MouseEventArgs e ) {
+            if (e.Button != MouseButtons.Right) {
+                return;
+            }
+
+            // Mono never raises CellContextMenuStripNeeded, and after MouseDown selects the clicked
+            // row alone: the menu is asked for here and shown once the click is handled, with the
+            // rows selected before it.
+            var hit = this.dataGridView.HitTest(e.X, e.Y);
+            var rows = this.dataGridView.SelectedRows.OfType<DataGridViewRow>().ToArray();
+            var args = new DataGridViewCellContextMenuStripNeededEventArgs(hit.ColumnIndex, hit.RowIndex);
+
+            this.BeginInvoke((Action)(() => {
+                foreach (var row in rows) {
+                    row.Selected = true;
+                }
+                this.dataGridView_CellContextMenuStripNeeded(this.dataGridView, args);
+                args.ContextMenuStrip?.Show(this.dataGridView, e.Location);
+            }));
         }
 
         private void contextMenuStripCell_Opening( object sender, CancelEventArgs e ) {
@@ -291,7 +313,7 @@ namespace Cydevex.JukeDoX.Controls {
             this.dataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dataGridView.Size = new System.Drawing.Size(400, 280);
             this.dataGridView.TabIndex = 1;
-            this.dataGridView.CellContextMenuStripNeeded += new System.Windows.Forms.DataGridViewCellContextMenuStripNeededEventHandler(this.dataGridView_CellContextMenuStripNeeded);
+            this.dataGridView.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dataGridView_MouseDown);
             this.dataGridView.SelectionChanged += new System.EventHandler(this.dataGridView_SelectionChanged);
             this.dataGridView.MouseEnter += new System.EventHandler(this.dataGridView_MouseEnter);
             // 

@@ -47,7 +47,12 @@ namespace Cydevex.JukeDoX.Controls
             dataGridView.CellFormatting += dataGridView_CellFormatting;
             dataGridView.CellEndEdit += (s, e) => FitRows();
             dataGridView.CurrentCellChanged += (s, e) => ShowCellImages();
-            dataGridView.EditingControlShowing += (s, e) => e.Control.ContextMenuStrip = contextMenuStripEdit;
+            dataGridView.EditingControlShowing += (s, e) =>
+            {
+                e.Control.ContextMenuStrip = contextMenuStripEdit;
+                // Mono の TextBox は自前の ContextMenu を先に出す
+                e.Control.ContextMenu = null;
+            };
             dataGridView.RightCellMouseDown += dataGridView_RightCellMouseDown;
 
             AddItem(contextMenuStripCell, "playCellToolStripMenuItem", "セルの文章を再生(&P)", false, () => RaiseText(TextPlay));
@@ -198,6 +203,8 @@ namespace Cydevex.JukeDoX.Controls
             var target = Find(cell);
             if (target == null)
                 return;
+            // 前に読んだセルの色は戻す
+            ResetHighlight();
             readingCell = target;
             dataGridView.ClearSelection();
             dataGridView.CurrentCell = target;
@@ -368,12 +375,18 @@ namespace Cydevex.JukeDoX.Controls
             /// <summary>右ボタンの CellMouseDown (JDDataGridView の行選択の代わり)。</summary>
             public event DataGridViewCellMouseEventHandler RightCellMouseDown;
 
-            protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
+            /// <summary>
+            /// 右ボタンは RightCellMouseDown だけ。Mono の OnMouseDown はボタンを問わず選択をクリックしたセルに変えるので基底に渡さない。
+            /// </summary>
+            protected override void OnMouseDown(MouseEventArgs e)
             {
-                if (e.Button == MouseButtons.Right)
-                    RightCellMouseDown?.Invoke(this, e);
-                else
-                    base.OnCellMouseDown(e);
+                if (e.Button != MouseButtons.Right)
+                {
+                    base.OnMouseDown(e);
+                    return;
+                }
+                var hit = HitTest(e.X, e.Y);
+                RightCellMouseDown?.Invoke(this, new DataGridViewCellMouseEventArgs(hit.ColumnIndex, hit.RowIndex, e.X, e.Y, e));
             }
 
             protected override void OnCellMouseDoubleClick(DataGridViewCellMouseEventArgs e)

@@ -212,6 +212,7 @@ namespace Cydevex.JukeDoX.Controls
         {
             if (TextBlock == null)
                 return;
+            var previous = colorSetTarget;
             // Only the reference is compared. A DocumentText that is neither the heading nor the
             // texts leaves the previous target in place.
             if (ReferenceEquals(ct, TextBlock.Heading))
@@ -222,6 +223,9 @@ namespace Cydevex.JukeDoX.Controls
             {
                 colorSetTarget = jdRichTextBoxTexts;
             }
+            // The box read before keeps no highlight when the reading moves to the other one.
+            if (previous != null && previous != colorSetTarget)
+                ResetHighlight(previous);
         }
 
         /// <summary>
@@ -289,12 +293,18 @@ namespace Cydevex.JukeDoX.Controls
         {
             if (colorSetTarget != null)
             {
-                colorSetTarget.StartSetColor();
-                colorSetTarget.ResetReadingColor();
-                colorSetTarget.EndSetColor();
+                ResetHighlight(jdRichTextBoxHeadding);
+                ResetHighlight(jdRichTextBoxTexts);
             }
         }
         #endregion
+
+        private static void ResetHighlight(JDRichTextBox box)
+        {
+            box.StartSetColor();
+            box.ResetReadingColor();
+            box.EndSetColor();
+        }
 
         /// <summary>
         /// This event is raised after the control is initialized but before it is shown.

@@ -3,16 +3,17 @@
  * have, built into libwin32stub.so (see win32stub.c) and mapped in by
  * <dllmap dll="user32" ... os="!windows"/> in JukeDoX.exe.config.
  *
- * A window handle (HWND) is an X11 window id. The top-level windows are the mapped children of
- * the root window that carry a title, or, under a window manager that frames them, the titled
- * windows inside those frames. Each call opens its own connection to $DISPLAY and ignores the X
- * errors of windows that vanish meanwhile.
+ * A window handle (HWND) is an X11 window id. The top-level windows are the children of the root
+ * window that carry a title and are mapped or minimised (WM_STATE IconicState), or, under a window
+ * manager that frames them, such titled windows inside those frames, mapped or not (a window
+ * manager unmaps a minimised window's frame). Each call opens its own connection to $DISPLAY and
+ * ignores the X errors of windows that vanish meanwhile.
  *
  *   EnumWindows        calls the callback for each top-level window until it returns FALSE
  *   GetWindowTextW     the title (_NET_WM_NAME, else WM_NAME) as UTF-16
  *   IsIconic           WM_STATE is IconicState, or _NET_WM_STATE holds _NET_WM_STATE_HIDDEN
- *   ShowWindow         SW_HIDE unmaps, any other command maps and raises; returns whether the
- *                      window was visible before
+ *   ShowWindow         SW_HIDE unmaps, any other command maps and raises (a window manager
+ *                      restores a minimised window so); returns whether the window was visible before
  *   SetForegroundWindow  raises the window, asks the window manager to activate it
  *                      (_NET_ACTIVE_WINDOW) and gives it the input focus
  *   LockWindowUpdate   no drawing to hold back here: succeeds and does nothing
@@ -73,6 +74,17 @@ static int is_viewable(Display *d, Window w)
     return XGetWindowAttributes(d, w, &a) && a.map_state == IsViewable;
 }
 
+/* The window's WM_STATE (set by the window manager), or -1 when it has none. */
+static long wm_state(Display *d, Window w)
+{
+    Atom wm_state = XInternAtom(d, "WM_STATE", False), type; int format; unsigned long n, after; unsigned char *data = NULL;
+    long state = -1;
+    if (XGetWindowProperty(d, w, wm_state, 0, 2, False, wm_state, &type, &format, &n, &after, &data) == Success && data && n > 0)
+        state = ((long *)data)[0];
+    if (data) XFree(data);
+    return state;
+}
+
 /* Calls cb for the titled windows at or below w (up to depth levels); 0 when cb asked to stop. */
 static int walk(Display *d, Window w, int depth, WNDENUMPROC cb, intptr_t lparam)
 {
@@ -81,9 +93,8 @@ static int walk(Display *d, Window w, int depth, WNDENUMPROC cb, intptr_t lparam
     if (!XQueryTree(d, w, &root, &parent, &children, &n)) return 1;
     int go = 1;
     for (unsigned int i = 0; i < n && go; i++) {
-        if (!is_viewable(d, children[i])) continue;
         char *t = get_title(d, children[i]);
-        if (t && *t) go = cb((void *)(uintptr_t)children[i], lparam);
+        if (t && *t) go = is_viewable(d, children[i]) || wm_state(d, children[i]) == IconicState ? cb((void *)(uintptr_t)children[i], lparam) : 1;
         else if (depth > 1) go = walk(d, children[i], depth - 1, cb, lparam);
         free(t);
     }
@@ -141,11 +152,7 @@ EXPORT int IsIconic(void *hwnd)
     if (!open_conn(&c)) return 0;
     Window w = (Window)(uintptr_t)hwnd;
     Atom type; int format; unsigned long n, after; unsigned char *data = NULL;
-    int iconic = 0;
-    Atom wm_state = XInternAtom(c.d, "WM_STATE", False);
-    if (XGetWindowProperty(c.d, w, wm_state, 0, 2, False, wm_state, &type, &format, &n, &after, &data) == Success && data && n > 0)
-        iconic = ((long *)data)[0] == IconicState;
-    if (data) { XFree(data); data = NULL; }
+    int iconic = wm_state(c.d, w) == IconicState;
     Atom hidden = XInternAtom(c.d, "_NET_WM_STATE_HIDDEN", False);
     if (XGetWindowProperty(c.d, w, XInternAtom(c.d, "_NET_WM_STATE", False), 0, 64, False, XA_ATOM, &type, &format, &n, &after, &data) == Success && data) {
         for (unsigned long i = 0; i < n; i++) if (((Atom *)data)[i] == hidden) iconic = 1;

@@ -2,6 +2,7 @@ namespace Cydevex.JukeDoX.Controls
 {
     using System;
     using System.Drawing;
+    using System.Drawing.Imaging;
     using System.Windows.Forms;
     using Cydevex.Audio;
     using Cydevex.JukeDoX.Documents;
@@ -41,6 +42,9 @@ namespace Cydevex.JukeDoX.Controls
         /// 画像を表示するか。
         /// </summary>
         private bool _ShowImage = true;
+
+        // Mono draws no 24bpp picture (JPEG, RGB PNG) that fills a double-buffered PictureBox; a 32bpp copy it draws.
+        private static readonly bool CopiesRgbImages = Type.GetType("Mono.Runtime") != null;
         #region 呼び出し元とのやり取りイベント
 
         /// <summary>
@@ -372,6 +376,8 @@ namespace Cydevex.JukeDoX.Controls
                 foreach (Documents.IImageProvider imageProvider in TextBlock.Heading.ImageProviders)
                 {
                     var img = Image.FromStream(imageProvider.GetImage());
+                    if (CopiesRgbImages && img.PixelFormat == PixelFormat.Format24bppRgb)
+                        img = new Bitmap(img);
                     var ctrlImg = new PictureBox() { Image = img, SizeMode = PictureBoxSizeMode.AutoSize };
                     flowLayoutPanelHeadding.Controls.Add(ctrlImg);
                 }
@@ -402,6 +408,8 @@ namespace Cydevex.JukeDoX.Controls
                     try
                     {
                         var img = Image.FromStream(imageProvider.GetImage());
+                        if (CopiesRgbImages && img.PixelFormat == PixelFormat.Format24bppRgb)
+                            img = new Bitmap(img);
                         var ctrlImg = new PictureBox() { Image = img, SizeMode = PictureBoxSizeMode.AutoSize };
                         flowLayoutPanelTexts.Controls.Add(ctrlImg);
                     }

@@ -56,7 +56,7 @@ namespace Cydevex.JukeDoX.Controls
 
         /// <summary>
         /// Mono's RichTextBox keeps ZoomFactor without drawing it; there the zoom is drawn by
-        /// scaling the font (Font still gives the font as set).
+        /// scaling the font (Font gives the scaled font, which Mono formats the text with).
         /// </summary>
         public new float ZoomFactor
         {
@@ -71,7 +71,6 @@ namespace Cydevex.JukeDoX.Controls
 
         public override System.Drawing.Font Font
         {
-            get => DrawsNoZoom && unzoomedFont != null ? unzoomedFont : base.Font;
             set
             {
                 unzoomedFont = value;
@@ -228,9 +227,10 @@ namespace Cydevex.JukeDoX.Controls
 
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
         {
+            // Every button: under Mono a left click moves the keyboard focus only where the container holds it.
+            this.Focus();
             if (e.Button == MouseButtons.Right)//右クリック
             {
-                this.Focus();
                 if (this.SelectionLength == 0)
                 {
                     // A right-click with no selection moves the caret under the pointer first, so

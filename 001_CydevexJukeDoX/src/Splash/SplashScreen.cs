@@ -44,7 +44,8 @@ namespace Cydevex.JukeDoX.Splash
             if (shown)
                 return;
             shown = true;
-            Update();
+            // Refresh, not Update: Mono's Update paints nothing before the window's first expose.
+            Refresh();
             Log.Logger.Here().Information("Splash shown.");
             // Raised from the message loop, once the first paint is done.
             BeginInvoke(new Action(() => AfterShown?.Invoke(this, EventArgs.Empty)));

@@ -322,7 +322,10 @@ namespace Cydevex.JukeDoX.Controls
                 {
                     try
                     {
-                        flowLayoutPanelImages.Controls.Add(new PictureBox { Image = Image.FromStream(provider.GetImage()), SizeMode = PictureBoxSizeMode.AutoSize });
+                        var img = Image.FromStream(provider.GetImage());
+                        if (TextBlockViewPanel.CopiesRgbImages && img.PixelFormat == System.Drawing.Imaging.PixelFormat.Format24bppRgb)
+                            img = new Bitmap(img);
+                        flowLayoutPanelImages.Controls.Add(new PictureBox { Image = img, SizeMode = PictureBoxSizeMode.AutoSize });
                     }
                     catch (Exception ex)
                     {

@@ -44,7 +44,7 @@ namespace Cydevex.JukeDoX.Controls
         private bool _ShowImage = true;
 
         // Mono draws no 24bpp picture (JPEG, RGB PNG) that fills a double-buffered PictureBox; a 32bpp copy it draws.
-        private static readonly bool CopiesRgbImages = Type.GetType("Mono.Runtime") != null;
+        internal static readonly bool CopiesRgbImages = Type.GetType("Mono.Runtime") != null;
         #region 呼び出し元とのやり取りイベント
 
         /// <summary>

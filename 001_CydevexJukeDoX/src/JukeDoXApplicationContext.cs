@@ -87,6 +87,14 @@ namespace Cydevex.JukeDoX
             }
         }
 
+        protected override void ExitThreadCore()
+        {
+            base.ExitThreadCore();
+            // Mono's base ends the loop only while this context is current, which a dialog's loop broken off by an error leaves it not.
+            if (Type.GetType("Mono.Runtime") != null)
+                Application.ExitThread();
+        }
+
         #endregion Protected Methods
 
         #region Private Methods

@@ -26,6 +26,14 @@ namespace Cydevex.JukeDoX
 
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
+        // Mono (never user-interactive) ends the program on an error in a window's handler; Windows' default dialog lets the user go on.
+        Application.ThreadException += (s, e) =>
+        {
+          log.Here().Error(e.Exception, "未ハンドルのエラー");
+          using (var dialog = new ThreadExceptionDialog(e.Exception))
+            if (dialog.ShowDialog() == DialogResult.Abort)
+              Application.Exit();
+        };
 
         using (var singleApp = new SingleApp())
         {

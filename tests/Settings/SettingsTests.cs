@@ -149,6 +149,28 @@ namespace Cydevex.Tests.Settings
         }
 
         [Fact]
+        public void EachNumberBoxMovesItsSliderAndEachSliderItsNumberBox()
+        {
+            var pairs = new[]
+            {
+                ("tabPageJPN", "numericUpDownSpeed", "trackBarSpeed"),
+                ("tabPageJPN", "numericUpDownPitch", "trackBarPitch"),
+                ("tabPageJPN", "numericUpDownIntonation", "trackBarInntonation"),
+                ("tabPageJPN", "numericUpDownVolume", "trackBarVolume"),
+                ("tabPageWinVoice", "numericUpDownRate", "trackBarRate"),
+                ("tabPageWinVoice", "numericUpDownVolume", "trackBarVolume"),
+            };
+            foreach (var (page, box, bar) in pairs)
+            {
+                Set(On<NumericUpDown>(page, box), 3);
+                Assert.Equal((bar, 3), (bar, On<TrackBar>(page, bar).Value));
+                Set(On<TrackBar>(page, bar), 2);
+                Assert.Equal((box, 2m), (box, On<NumericUpDown>(page, box).Value));
+            }
+            Assert.Equal((2, 2, 2, 2, 2, 2), (Voice.HitachiSpeed, Voice.HitachiPitch, Voice.HitachiIntonation, Voice.HitachiVolume, Voice.MSRate, Voice.MSVolume));
+        }
+
+        [Fact]
         public void LoadSaveReadingAndViewPagesChangeWhatTheyGovern()
         {
             // Load: 青空文庫 rubies are dropped from the next document opened.

@@ -225,6 +225,8 @@ namespace Cydevex.JukeDoX.Controls
                 if (value != null)
                 {
                     this.bindingSource.DataSource = value;
+                    // Under Mono a control's write does not make the other control bound to the same value re-read it.
+                    value.PropertyChanged += (s, e) => this.bindingSource.ResetBindings(false);
                 }
                 else
                 {

@@ -60,6 +60,9 @@ namespace Cydevex.JukeDoX.Controls.Setting
         public void InitData(VoiceSetting value)
         {
             bindingSource.DataSource = (object)value ?? typeof(VoiceSetting);
+            // Under Mono a control's write does not make the other control bound to the same value re-read it.
+            if (value != null)
+                value.PropertyChanged += (s, e) => bindingSource.ResetBindings(false);
         }
 
         /// <summary>

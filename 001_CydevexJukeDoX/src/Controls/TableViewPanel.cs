@@ -322,10 +322,7 @@ namespace Cydevex.JukeDoX.Controls
                 {
                     try
                     {
-                        var img = Image.FromStream(provider.GetImage());
-                        if (TextBlockViewPanel.CopiesRgbImages && img.PixelFormat == System.Drawing.Imaging.PixelFormat.Format24bppRgb)
-                            img = new Bitmap(img);
-                        flowLayoutPanelImages.Controls.Add(new PictureBox { Image = img, SizeMode = PictureBoxSizeMode.AutoSize });
+                        flowLayoutPanelImages.Controls.Add(new PictureBox { Image = TextBlockViewPanel.LoadImage(provider.GetImage()), SizeMode = PictureBoxSizeMode.AutoSize });
                     }
                     catch (Exception ex)
                     {

@@ -43,8 +43,15 @@ namespace Cydevex.JukeDoX.Controls
         /// </summary>
         private bool _ShowImage = true;
 
-        // Mono draws no 24bpp picture (JPEG, RGB PNG) that fills a double-buffered PictureBox; a 32bpp copy it draws.
-        internal static readonly bool CopiesRgbImages = Type.GetType("Mono.Runtime") != null;
+        private static readonly bool CopiesRgbImages = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>The picture for an image pane's PictureBox.</summary>
+        internal static Image LoadImage(System.IO.Stream stream)
+        {
+            var img = Image.FromStream(stream);
+            // Mono draws no 24bpp picture (JPEG, RGB PNG) that fills a double-buffered PictureBox; a 32bpp copy it draws.
+            return CopiesRgbImages && img.PixelFormat == PixelFormat.Format24bppRgb ? new Bitmap(img) : img;
+        }
         #region 呼び出し元とのやり取りイベント
 
         /// <summary>
@@ -385,9 +392,7 @@ namespace Cydevex.JukeDoX.Controls
             {
                 foreach (Documents.IImageProvider imageProvider in TextBlock.Heading.ImageProviders)
                 {
-                    var img = Image.FromStream(imageProvider.GetImage());
-                    if (CopiesRgbImages && img.PixelFormat == PixelFormat.Format24bppRgb)
-                        img = new Bitmap(img);
+                    var img = LoadImage(imageProvider.GetImage());
                     var ctrlImg = new PictureBox() { Image = img, SizeMode = PictureBoxSizeMode.AutoSize };
                     flowLayoutPanelHeadding.Controls.Add(ctrlImg);
                 }
@@ -417,9 +422,7 @@ namespace Cydevex.JukeDoX.Controls
                     // the rest are still shown.
                     try
                     {
-                        var img = Image.FromStream(imageProvider.GetImage());
-                        if (CopiesRgbImages && img.PixelFormat == PixelFormat.Format24bppRgb)
-                            img = new Bitmap(img);
+                        var img = LoadImage(imageProvider.GetImage());
                         var ctrlImg = new PictureBox() { Image = img, SizeMode = PictureBoxSizeMode.AutoSize };
                         flowLayoutPanelTexts.Controls.Add(ctrlImg);
                     }

@@ -126,9 +126,9 @@ namespace Cydevex.Tests.Documents
 
         /// <summary>
         /// Page 1 holds Alpha and Beta, page 2 Gamma, each a title line over a body line; one
-        /// bookmark points just above each title.
+        /// bookmark points just above each title; with topUnset, those at a page's top leave the top unset.
         /// </summary>
-        public static string Pdf()
+        public static string Pdf(bool topUnset = false)
         {
             var b = new PdfDocumentBuilder();
             var font = b.AddStandard14Font(Standard14Font.Helvetica);
@@ -146,7 +146,14 @@ namespace Cydevex.Tests.Documents
             }
             b.Bookmarks = new Bookmarks(marks);
             var path = NewPath("pages.pdf");
-            File.WriteAllBytes(path, b.Build());
+            var bytes = b.Build();
+            if (topUnset)
+            {
+                // PdfPig writes no null, so the tops of 760 become null in place, at the same length.
+                var latin1 = Encoding.GetEncoding(28591);
+                bytes = latin1.GetBytes(latin1.GetString(bytes).Replace("/XYZ 0 760 0 ]", "/XYZ 0 null 0]"));
+            }
+            File.WriteAllBytes(path, bytes);
             return path;
         }
     }
@@ -207,10 +214,12 @@ namespace Cydevex.Tests.Documents
             Assert.Equal(2, chapters[0].Texts.ImageProviders.Count);
         }
 
-        [Fact]
-        public void PdfGivesAChapterPerPageOrPerBookmark()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void PdfGivesAChapterPerPageOrPerBookmark(bool topUnset)
         {
-            var path = Fixtures.Pdf();
+            var path = Fixtures.Pdf(topUnset);
             var pages = Open(path).Chapters.Cast<ITextBlock>().ToList();
             Assert.Equal(new[] { "ページ1", "ページ2" }, pages.Select(c => c.Name));
             Assert.Equal("Alpha title\r\nalpha body\r\nBeta title\r\nbeta body\r\n\r\n", pages[0].Texts.Text);

@@ -452,10 +452,11 @@ namespace Cydevex.JukeDoX.Documents.PDF
             var mbox = xyz.getPage().getMediaBox();
             float left = 0f;
             // The rectangle is in top-left-origin coordinates while getTop is in PDF bottom-left
-            // space: with a 792pt page and top 700 this gives y=92 and height 700.
-            var height = mbox.getHeight() - xyz.getTop();
+            // space: with a 792pt page and top 700 this gives y=92 and height 700. A top the
+            // bookmark leaves unset reads as -1 and stands for the top of the page.
+            float topade = xyz.getTop() == -1 ? mbox.getHeight() : xyz.getTop();
+            var height = mbox.getHeight() - topade;
             float width = mbox.getWidth();
-            float topade = xyz.getTop();
             return new _Float(left, height, width, topade);
         }
 
@@ -509,9 +510,10 @@ namespace Cydevex.JukeDoX.Documents.PDF
         {
             var mbox = fitW.getPage().getMediaBox();
             float left = 0f;
-            var height = mbox.getHeight() - fitW.getTop(); //height - top = bottom
+            // An unset top (-1), as with XYZ, stands for the top of the page.
+            float topade = fitW.getTop() == -1 ? mbox.getHeight() : fitW.getTop();
+            var height = mbox.getHeight() - topade; //height - top = bottom
             float width = mbox.getWidth();
-            float topade = fitW.getTop();
             return new _Float(left, height, width, topade);
         }
 

@@ -310,16 +310,27 @@ namespace Cydevex.Tests.Documents
         }
 
         [Fact]
-        public void SavedPicturesGetIdsOfTheirOwn()
+        public void SavedPicturesGetIdsOfTheirOwnAndTheirSizeInPoints()
         {
             var doc = new DocumentFactory().GetDocument(Fixtures.Pptx()).Document;
-            var path = Fixtures.NewPath("pictures.docx");
-            Assert.True(new DocumentWriter().Save(path, doc));
-            using (var w = WordprocessingDocument.Open(path, false))
+            // A bare file name saves into the current folder.
+            var path = "pictures-" + Guid.NewGuid().ToString("N") + ".docx";
+            try
             {
-                var ids = w.MainDocumentPart.Document.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.DocProperties>().Select(d => d.Id.Value).ToList();
-                Assert.Equal(2, ids.Count);
-                Assert.Equal(2, ids.Distinct().Count());
+                Assert.True(new DocumentWriter().Save(path, doc));
+                using (var w = WordprocessingDocument.Open(path, false))
+                {
+                    var ids = w.MainDocumentPart.Document.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.DocProperties>().Select(d => d.Id.Value).ToList();
+                    Assert.Equal(2, ids.Count);
+                    Assert.Equal(2, ids.Distinct().Count());
+                    // 2 pixels at 96 dpi are 1.5 pt, 19050 EMU.
+                    var extent = w.MainDocumentPart.Document.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Extent>().First();
+                    Assert.Equal((19050L, 19050L), (extent.Cx.Value, extent.Cy.Value));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
             }
         }
 

@@ -78,9 +78,10 @@ namespace Cydevex.JukeDoX.Documents.Word
 
             var bounds = this.img.GetBounds(ref gu);
             
+            // GetBounds gives pixels (and sets gu to Pixel), and pixels × 72 / dpi give points.
             // Points × 20 gives twips, and twips × 635 gives EMU. For example, 600 pt × 20 × 635 =
             // 7,620,000 EMU.
-            double imgW = bounds.Width * 20f * 635f;
+            double imgW = bounds.Width * 72f / this.img.HorizontalResolution * 20f * 635f;
 
             // Shrinks by 10% per pass until the width fits, so the result can be up to 10% under
             // the limit. With 7,620,000 EMU it takes four passes, giving a factor of 0.6561 and
@@ -95,7 +96,7 @@ namespace Cydevex.JukeDoX.Documents.Word
             this.X = (int)imgW;
             
             // The height is scaled by the same factor as the width, which keeps the aspect ratio.
-            double imgH = bounds.Height * 20f * 635f * zw_ad;
+            double imgH = bounds.Height * 72f / this.img.VerticalResolution * 20f * 635f * zw_ad;
             this.Y = (int)imgH;
         }
 

@@ -275,9 +275,9 @@ namespace Cydevex.JukeDoX.Documents.Word
         {
             var data = Resources.template;
 
-            // GetDirectoryName returns an empty string for a bare file name, and CreateDirectory
-            // throws on that, so the path must include a directory.
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            // GetDirectoryName returns an empty string for a bare file name, which CreateDirectory
+            // refuses, so the folder comes from the full path (the current folder for a bare name).
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
             File.WriteAllBytes(path, data);
 
             return WordprocessingDocument.Open(path, true);

@@ -95,9 +95,9 @@ namespace Cydevex.JukeDoX.Documents.PDF
                 // Keeps ImageIO encoding in memory rather than in temporary files; this is a
                 // global ImageIO setting.
                 ImageIO.setUseCache(false);
-                // Always re-encodes as JPEG, whatever the stored image format, so lossless images
-                // come back lossy.
-                ImageIO.write(bImage, "jpg", _outputStream);
+                // Re-encodes as JPEG, whatever the stored image format, so lossless images come
+                // back lossy; one with an alpha channel, which the JPEG writer refuses, as PNG.
+                if (!ImageIO.write(bImage, "jpg", _outputStream)) ImageIO.write(bImage, "png", _outputStream);
                 return new MemoryStream(_outputStream.toByteArray());
             }
             catch (Exception e)

@@ -36,13 +36,13 @@ namespace Cydevex.JukeDoX.Documents.Word
             }
 
             var mdp = p.GetMainDocumentPart();
-            if (mdp == null)
+            if (mdp?.StyleDefinitionsPart == null)
             {
                 return null;
             }
 
             // Matches only paragraph-type styles with exactly this id. It returns null on a
-            // missing id, a detached paragraph or no match.
+            // missing id, a detached paragraph, a package without styles or no match.
             return mdp.StyleDefinitionsPart.Styles.Elements<Style>()
                 .Where(s => s.Type?.HasValue ?? false)
                 .Where(s => s.Type.Value == StyleValues.Paragraph)

@@ -64,6 +64,8 @@ namespace org.apache.pdfbox.pdmodel
             return new PDDocument(UglyToad.PdfPig.PdfDocument.Open(File.ReadAllBytes(file.Path)));
         }
 
+        public void close() => Pig.Dispose();
+
         public PDDocumentCatalog getDocumentCatalog() => catalog;
 
         public PDPageTree getPages() => Pages;

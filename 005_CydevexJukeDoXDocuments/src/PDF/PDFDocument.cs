@@ -102,6 +102,14 @@ namespace Cydevex.JukeDoX.Documents.PDF
         /// </summary>
         void Load()
         {
+            // A reload first closes the copy read before, then deletes it and the empty file
+            // that GetTempFileName made for its name.
+            if (this.pdf != null)
+            {
+                this.pdf.close();
+                File.Delete(this.copyPath);
+                File.Delete(Path.ChangeExtension(this.copyPath, null));
+            }
             var tempPath = Path.GetTempFileName();
             var extension = Path.GetExtension(this.origPath);
 

@@ -83,6 +83,14 @@ namespace Cydevex.JukeDoX.Documents.Word
         /// </summary>
         void Load()
         {
+            // A reload first closes the copy read before, then deletes it and the empty file
+            // that GetTempFileName made for its name.
+            if (this.doc != null)
+            {
+                this.doc.Dispose();
+                File.Delete(this.copyPath);
+                File.Delete(Path.ChangeExtension(this.copyPath, null));
+            }
             var tempPath = Path.GetTempFileName();
             var extension = Path.GetExtension(this.origPath);
 

@@ -126,9 +126,9 @@ namespace Cydevex.Tests.Documents
 
         /// <summary>
         /// Page 1 holds Alpha and Beta, page 2 Gamma, each a title line over a body line; one
-        /// bookmark points just above each title.
+        /// bookmark points just above each title; with topUnset, those at a page's top leave the top unset.
         /// </summary>
-        public static string Pdf()
+        public static string Pdf(bool topUnset = false)
         {
             var b = new PdfDocumentBuilder();
             var font = b.AddStandard14Font(Standard14Font.Helvetica);
@@ -146,7 +146,14 @@ namespace Cydevex.Tests.Documents
             }
             b.Bookmarks = new Bookmarks(marks);
             var path = NewPath("pages.pdf");
-            File.WriteAllBytes(path, b.Build());
+            var bytes = b.Build();
+            if (topUnset)
+            {
+                // PdfPig writes no null, so the tops of 760 become null in place, at the same length.
+                var latin1 = Encoding.GetEncoding(28591);
+                bytes = latin1.GetBytes(latin1.GetString(bytes).Replace("/XYZ 0 760 0 ]", "/XYZ 0 null 0]"));
+            }
+            File.WriteAllBytes(path, bytes);
             return path;
         }
     }
@@ -207,10 +214,12 @@ namespace Cydevex.Tests.Documents
             Assert.Equal(2, chapters[0].Texts.ImageProviders.Count);
         }
 
-        [Fact]
-        public void PdfGivesAChapterPerPageOrPerBookmark()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void PdfGivesAChapterPerPageOrPerBookmark(bool topUnset)
         {
-            var path = Fixtures.Pdf();
+            var path = Fixtures.Pdf(topUnset);
             var pages = Open(path).Chapters.Cast<ITextBlock>().ToList();
             Assert.Equal(new[] { "ページ1", "ページ2" }, pages.Select(c => c.Name));
             Assert.Equal("Alpha title\r\nalpha body\r\nBeta title\r\nbeta body\r\n\r\n", pages[0].Texts.Text);
@@ -301,16 +310,27 @@ namespace Cydevex.Tests.Documents
         }
 
         [Fact]
-        public void SavedPicturesGetIdsOfTheirOwn()
+        public void SavedPicturesGetIdsOfTheirOwnAndTheirSizeInPoints()
         {
             var doc = new DocumentFactory().GetDocument(Fixtures.Pptx()).Document;
-            var path = Fixtures.NewPath("pictures.docx");
-            Assert.True(new DocumentWriter().Save(path, doc));
-            using (var w = WordprocessingDocument.Open(path, false))
+            // A bare file name saves into the current folder.
+            var path = "pictures-" + Guid.NewGuid().ToString("N") + ".docx";
+            try
             {
-                var ids = w.MainDocumentPart.Document.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.DocProperties>().Select(d => d.Id.Value).ToList();
-                Assert.Equal(2, ids.Count);
-                Assert.Equal(2, ids.Distinct().Count());
+                Assert.True(new DocumentWriter().Save(path, doc));
+                using (var w = WordprocessingDocument.Open(path, false))
+                {
+                    var ids = w.MainDocumentPart.Document.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.DocProperties>().Select(d => d.Id.Value).ToList();
+                    Assert.Equal(2, ids.Count);
+                    Assert.Equal(2, ids.Distinct().Count());
+                    // 2 pixels at 96 dpi are 1.5 pt, 19050 EMU.
+                    var extent = w.MainDocumentPart.Document.Descendants<DocumentFormat.OpenXml.Drawing.Wordprocessing.Extent>().First();
+                    Assert.Equal((19050L, 19050L), (extent.Cx.Value, extent.Cy.Value));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
             }
         }
 

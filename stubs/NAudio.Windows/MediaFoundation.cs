@@ -110,7 +110,7 @@ namespace NAudio.Wave
     /// Converts a PCM or float provider to the given sample rate, channel count (1 and 2 convert
     /// either way) and 16-bit, 24-bit or float samples through NAudio.Core's WDL resampler.
     /// </summary>
-    public class MediaFoundationResampler : IWaveProvider
+    public class MediaFoundationResampler : IWaveProvider, IDisposable
     {
         readonly IWaveProvider output;
 
@@ -138,6 +138,11 @@ namespace NAudio.Wave
         public WaveFormat WaveFormat => output.WaveFormat;
 
         public int Read(byte[] buffer, int offset, int count) => output.Read(buffer, offset, count);
+
+        /// <summary>NAudio's releases its Media Foundation transform here; the WDL resampler holds nothing to release.</summary>
+        public void Dispose()
+        {
+        }
     }
 
     /// <summary>Encodes to MP3 with lame, and to AAC (MPEG-4 audio, .m4a) and WMA (ASF) with ffmpeg.</summary>

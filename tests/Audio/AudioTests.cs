@@ -115,10 +115,12 @@ namespace Cydevex.Tests.Audio
         }
 
         [Fact]
-        public void LoopPlayerRepeatsAFileUntilStop()
+        public void LoopPlayerRepeatsAFileUntilStopAndLetsGoOfItOnOpeningAnother()
         {
             var file = Path.Combine(dir, "loop.wav");
+            var other = Path.Combine(dir, "other.wav");
             WaveFileWriter.CreateWaveFile(file, Signal(0.25));
+            WaveFileWriter.CreateWaveFile(other, Signal(0.25));
             using (var loop = new LoopPlayer())
             {
                 loop.Open(file);
@@ -133,6 +135,10 @@ namespace Cydevex.Tests.Audio
                 loop.Play();
                 loop.Stop();
                 Assert.Equal(PlaybackState.Stopped, loop.PlaybackState);
+
+                // Once another file is open, the first one can be written again.
+                loop.Open(other);
+                WaveFileWriter.CreateWaveFile(file, Signal(0.25));
             }
         }
 

@@ -64,6 +64,8 @@ namespace Cydevex.Audio
             // The device is stopped before it is initialised with the new stream.
             this.Stop();
             var mf = new MediaFoundationReader(file);
+            // The stopped device no longer reads the previous file, so its stream is let go.
+            stream?.Dispose();
             // The file is wrapped so the device never reaches its end.
             stream = new LoopStream(mf);
             output = new VolumeWaveProvider16(stream) { Volume = volume };

@@ -23,6 +23,7 @@ namespace Cydevex.Audio
         Boolean disposedValue;
         IWavePlayer? player;
         WaveStream? wave;
+        MediaFoundationResampler? resampler;
         readonly Object thislock = new Object();
 
         public PlaybackState State
@@ -97,6 +98,8 @@ namespace Cydevex.Audio
                     this.wave.Dispose();
                     this.wave = null;
                 }
+                this.resampler?.Dispose();
+                this.resampler = null;
             }
         }
 
@@ -125,6 +128,8 @@ namespace Cydevex.Audio
                         this.wave.Dispose();
                         this.wave = null;
                     }
+                    this.resampler?.Dispose();
+                    this.resampler = null;
                 }
 
                 disposedValue = true;
@@ -140,7 +145,7 @@ namespace Cydevex.Audio
             try
             {
                 var player = CreateWasapi();
-                player.Init(source);
+                Init(player, source);
                 return player;
             }
             catch (Exception ex)
@@ -150,7 +155,7 @@ namespace Cydevex.Audio
             try
             {
                 var player = CreateDShow();
-                player.Init(source);
+                Init(player, source);
                 return player;
             }
             catch (Exception ex)
@@ -160,7 +165,7 @@ namespace Cydevex.Audio
             try
             {
                 var player = CreateWave();
-                player.Init(source);
+                Init(player, source);
                 return player;
             }
             catch (Exception ex)
@@ -173,6 +178,23 @@ namespace Cydevex.Audio
                 "音声デバイス初期化エラー",
                 "対応するすべての方式で音声再生を開始することができませんでした。\r\n音声が出力できる状態か確認してください。");
             return default;
+        }
+        /// <summary>
+        /// A device that cannot take the source is released, its handler detached, before the
+        /// error goes on to the next method.
+        /// </summary>
+        void Init(IWavePlayer player, IWaveProvider source)
+        {
+            try
+            {
+                player.Init(source);
+            }
+            catch
+            {
+                player.PlaybackStopped -= player_PlaybackStopped;
+                player.Dispose();
+                throw;
+            }
         }
         IWavePlayer CreatePlayer()
         {
@@ -208,14 +230,14 @@ namespace Cydevex.Audio
             AudioEnded?.Invoke(this, EventArgs.Empty);
         }
 
-        static IWaveProvider CreateSource(WaveStream ws)
+        IWaveProvider CreateSource(WaveStream ws)
         {
             // Rewinds so that a stream played before starts from the beginning.
             ws.Seek(0, SeekOrigin.Begin);
             // The parameterless WaveFormat is 16-bit PCM at 44.1 kHz stereo, which
             // VolumeWaveProvider16 requires.
             var fmt = new WaveFormat();
-            var buffer = new MediaFoundationResampler(ws, fmt);
+            var buffer = this.resampler = new MediaFoundationResampler(ws, fmt);
             var volume = new VolumeWaveProvider16(buffer)
             {
                 Volume = 0.9f

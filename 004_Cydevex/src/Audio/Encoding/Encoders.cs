@@ -50,11 +50,13 @@ namespace Cydevex.Audio.Encoding
             {
                 // Converts the input to the encoder's format, and 60 is the highest resampler
                 // quality.
-                wave = new MediaFoundationResampler(wave, waveFormat)
+                using (var resampler = new MediaFoundationResampler(wave, waveFormat)
                 {
                     ResamplerQuality = 60,
-                };
-                encoder.Encode(path, wave);
+                })
+                {
+                    encoder.Encode(path, resampler);
+                }
             }
         }
     }
@@ -92,11 +94,13 @@ namespace Cydevex.Audio.Encoding
 
             using (var encoder = new MediaFoundationEncoder(MediaFoundationEncoder.SelectMediaType(mp3, waveFormat, bps)))
             {
-                wave = new MediaFoundationResampler(wave, waveFormat)
+                using (var resampler = new MediaFoundationResampler(wave, waveFormat)
                 {
                     ResamplerQuality = 60,
-                };
-                encoder.Encode(path, wave);
+                })
+                {
+                    encoder.Encode(path, resampler);
+                }
             }
         }
     }
@@ -162,11 +166,13 @@ namespace Cydevex.Audio.Encoding
 
             using (var encoder = new MediaFoundationEncoder(MediaFoundationEncoder.SelectMediaType(wma, waveFormat, bps)))
             {
-                wave = new MediaFoundationResampler(wave, waveFormat)
+                using (var resampler = new MediaFoundationResampler(wave, waveFormat)
                 {
                     ResamplerQuality = 60,
-                };
-                encoder.Encode(path, wave);
+                })
+                {
+                    encoder.Encode(path, resampler);
+                }
             }
         }
     }

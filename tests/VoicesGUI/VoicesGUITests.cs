@@ -88,6 +88,8 @@ namespace Cydevex.Tests.VoicesGUI
                     var ta = Ui.Find<HitachiIntonationControl>(d, "hitachiIntonationControl").Controls.OfType<IntonationControl>().Single(c => c.Value.ToString() == "タ");
                     typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ta, new object[] { EventArgs.Empty });
                     Assert.Equal("ヒタ’チ", Ui.Find<TextBox>(d, "textBoxReading").Text);
+                    // The reading's moras are rebuilt, and the old ones let go.
+                    Assert.True(ta.IsDisposed);
                     Ui.Click(d, "buttonRegister");
                     Ui.Click(d, "buttonSave");
                 });

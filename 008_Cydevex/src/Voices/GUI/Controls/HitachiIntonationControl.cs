@@ -119,21 +119,27 @@ namespace Cydevex.Voices.GUI.Controls
             // flags is drawn as a phrase break. Other non-Char elements draw no line.
             if (c.Value.IsPhraseSepalater)
             {
-                Pen p = new Pen(Color.PaleTurquoise);
-                p.DashStyle = DashStyle.Dash;
-                g.DrawLine(p, cpS, cpE);
+                using (Pen p = new Pen(Color.PaleTurquoise))
+                {
+                    p.DashStyle = DashStyle.Dash;
+                    g.DrawLine(p, cpS, cpE);
+                }
             }
             else if (c.Value.IsWordSepalater)
             {
-                Pen p = new Pen(Color.PaleGreen);
-                p.DashStyle = DashStyle.Dash;
-                g.DrawLine(p, cpS, cpE);
+                using (Pen p = new Pen(Color.PaleGreen))
+                {
+                    p.DashStyle = DashStyle.Dash;
+                    g.DrawLine(p, cpS, cpE);
+                }
             }
             else if (c.Value.ElementType == ElementType.Char)
             {
-                Pen p = new Pen(SystemBrushes.ControlLightLight);
-                p.DashStyle = DashStyle.Dash;
-                g.DrawLine(p, cpS, cpE);
+                using (Pen p = new Pen(SystemBrushes.ControlLightLight))
+                {
+                    p.DashStyle = DashStyle.Dash;
+                    g.DrawLine(p, cpS, cpE);
+                }
             }
         }
 
@@ -284,10 +290,12 @@ namespace Cydevex.Voices.GUI.Controls
             // Window drawing and layout stay frozen for the whole rebuild, so the half-built child
             // list is never shown.
             Suspend();
-            foreach (IntonationControl c in this.Controls.OfType<IntonationControl>())
+            foreach (IntonationControl c in this.Controls.OfType<IntonationControl>().ToArray())
             {
-                // Handlers are detached from the outgoing children before they are removed.
+                // Handlers are detached from the outgoing children before they are removed, and
+                // each is disposed, which takes it out of Controls.
                 c.Clicked -= IntonationClicked;
+                c.Dispose();
             }
             this.Controls.Clear();
             // ToArray runs the iterator fully, so every child exists before a single AddRange and

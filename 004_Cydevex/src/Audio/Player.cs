@@ -145,7 +145,7 @@ namespace Cydevex.Audio
             try
             {
                 var player = CreateWasapi();
-                Init(player, source);
+                player.Init(source);
                 return player;
             }
             catch (Exception ex)
@@ -155,7 +155,7 @@ namespace Cydevex.Audio
             try
             {
                 var player = CreateDShow();
-                Init(player, source);
+                player.Init(source);
                 return player;
             }
             catch (Exception ex)
@@ -165,7 +165,7 @@ namespace Cydevex.Audio
             try
             {
                 var player = CreateWave();
-                Init(player, source);
+                player.Init(source);
                 return player;
             }
             catch (Exception ex)
@@ -178,23 +178,6 @@ namespace Cydevex.Audio
                 "音声デバイス初期化エラー",
                 "対応するすべての方式で音声再生を開始することができませんでした。\r\n音声が出力できる状態か確認してください。");
             return default;
-        }
-        /// <summary>
-        /// A device that cannot take the source is released, its handler detached, before the
-        /// error goes on to the next method.
-        /// </summary>
-        void Init(IWavePlayer player, IWaveProvider source)
-        {
-            try
-            {
-                player.Init(source);
-            }
-            catch
-            {
-                player.PlaybackStopped -= player_PlaybackStopped;
-                player.Dispose();
-                throw;
-            }
         }
         IWavePlayer CreatePlayer()
         {

@@ -23,6 +23,7 @@ namespace Cydevex.Audio
         Boolean disposedValue;
         IWavePlayer? player;
         WaveStream? wave;
+        MediaFoundationResampler? resampler;
         readonly Object thislock = new Object();
 
         public PlaybackState State
@@ -97,6 +98,8 @@ namespace Cydevex.Audio
                     this.wave.Dispose();
                     this.wave = null;
                 }
+                this.resampler?.Dispose();
+                this.resampler = null;
             }
         }
 
@@ -125,6 +128,8 @@ namespace Cydevex.Audio
                         this.wave.Dispose();
                         this.wave = null;
                     }
+                    this.resampler?.Dispose();
+                    this.resampler = null;
                 }
 
                 disposedValue = true;
@@ -208,14 +213,14 @@ namespace Cydevex.Audio
             AudioEnded?.Invoke(this, EventArgs.Empty);
         }
 
-        static IWaveProvider CreateSource(WaveStream ws)
+        IWaveProvider CreateSource(WaveStream ws)
         {
             // Rewinds so that a stream played before starts from the beginning.
             ws.Seek(0, SeekOrigin.Begin);
             // The parameterless WaveFormat is 16-bit PCM at 44.1 kHz stereo, which
             // VolumeWaveProvider16 requires.
             var fmt = new WaveFormat();
-            var buffer = new MediaFoundationResampler(ws, fmt);
+            var buffer = this.resampler = new MediaFoundationResampler(ws, fmt);
             var volume = new VolumeWaveProvider16(buffer)
             {
                 Volume = 0.9f

@@ -238,5 +238,13 @@ namespace Cydevex.Tests.Hitachi
         {
             Assert.Equal("が", new Mora("か\u3099'").Kana);
         }
+
+        [Fact]
+        public void WordGivenNewTextGetsThePositionsOfANewWord()
+        {
+            var w = new Word("ｱ");
+            w.String = "ｶｷ'ｸ";
+            Assert.Equal(new[] { MoraPosition.Lower, MoraPosition.Upper, MoraPosition.Lower }, w.Select(m => m.Position).ToArray());
+        }
     }
 }

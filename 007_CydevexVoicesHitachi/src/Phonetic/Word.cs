@@ -30,6 +30,7 @@ namespace Cydevex.Voices.Hitachi.Phonetic {
                 }
 
                 Update(value);
+                ResetPosition();
                 _String = ToString();
                 RaisePropertyChanged();
             }

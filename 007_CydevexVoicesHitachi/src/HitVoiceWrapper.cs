@@ -204,19 +204,24 @@ namespace Cydevex.Voices.Hitachi
             }
 
 
-            // Keeps WaveSize bytes of each chunk and stops once the library flags the last chunk.
+            // Keeps WaveSize bytes of each chunk and stops at the chunk the library flags as the last
+            // one or returns with code 204. Any other error on a later chunk is returned with no audio.
             while (true)
             {
                 // 合成音声データ退避
                 buf.AddRange(result.Buffer.Take(result.WaveSize));
 
-                if (result.EndFlag)
+                if (result.EndFlag || result.ErrorCode == 204)
                 {
                     break;
                 }
 
                 //音声合成(1チャンク)
                 result = this.WaveOut();
+                if ((result.ErrorCode != 0) && (result.ErrorCode != 204))
+                {
+                    return new HitVoiceSynthResult(result.ErrorCode, new byte[0]);
+                }
             }
 
             var waveout = buf.ToArray();
@@ -231,8 +236,7 @@ namespace Cydevex.Voices.Hitachi
         }
 
         /// <summary>
-        /// Same flow as GetSymWave, but code 204 is accepted after the retry too. It also ends the
-        /// chunk loop.
+        /// Same flow as GetSymWave, but code 204 is accepted after the retry too.
         /// </summary>
         public HitVoiceSynthResult GetTextWave(string text)
         {
@@ -279,6 +283,10 @@ namespace Cydevex.Voices.Hitachi
 
                 //音声合成(1チャンク)
                 result = this.WaveOut();
+                if ((result.ErrorCode != 0) && (result.ErrorCode != 204))
+                {
+                    return new HitVoiceSynthResult(result.ErrorCode, new byte[0]);
+                }
             }
 
             var waveout = buf.ToArray();

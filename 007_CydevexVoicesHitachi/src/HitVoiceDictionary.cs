@@ -204,14 +204,14 @@ namespace Cydevex.Voices.Hitachi
         }
 
         /// <summary>
-        /// This method is lazy, so nothing runs until it is enumerated. On a count error it ends
-        /// early, without calling DicClose.
+        /// This method is lazy, so nothing runs until it is enumerated. On a count error it closes
+        /// the dictionary and ends early.
         /// </summary>
         private static IEnumerable<HitVoiceDicListWordExResult> ReadDict(HitVoiceWrapper v)
         {
             v.DicOpen();
             HitVoiceDicGetCountResult c = v.DicGetCount();
-            if (c.HasError) { yield break; }
+            if (c.HasError) { v.DicClose(false); yield break; }
             if (c.Count > 0)
             {
                 for (int i = 0; i < c.Count; i++)

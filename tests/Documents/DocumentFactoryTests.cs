@@ -67,7 +67,10 @@ namespace Cydevex.Tests.Documents
             return path;
         }
 
-        /// <summary>Sheet "一" holds a shared string with a reading and a picture anchored on B2.</summary>
+        /// <summary>
+        /// Sheet "一" holds a shared string with a reading, a picture anchored on B2 and one spanning
+        /// D1:E2; sheet "二" has no dimension element and a cell out at G1.
+        /// </summary>
         public static string Xlsx()
         {
             var path = NewPath("book.xlsx");
@@ -77,18 +80,20 @@ namespace Cydevex.Tests.Documents
                 wb.AddNewPart<SharedStringTablePart>().SharedStringTable = new S.SharedStringTable(
                     "<x:sst xmlns:x=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><x:si><x:t>漢字</x:t><x:rPh sb=\"0\" eb=\"2\"><x:t>かんじ</x:t></x:rPh></x:si></x:sst>");
                 var sheets = new S.Sheets();
-                foreach (var (name, cells) in new[] { ("一", "<x:c r=\"A1\" t=\"s\"><x:v>0</x:v></x:c><x:c r=\"B1\"><x:v>42</x:v></x:c>"), ("二", "<x:c r=\"A1\" t=\"inlineStr\"><x:is><x:t>二枚目</x:t></x:is></x:c>") })
+                foreach (var (name, cells) in new[] { ("一", "<x:c r=\"A1\" t=\"s\"><x:v>0</x:v></x:c><x:c r=\"B1\"><x:v>42</x:v></x:c>"), ("二", "<x:c r=\"A1\" t=\"inlineStr\"><x:is><x:t>二枚目</x:t></x:is></x:c><x:c r=\"G1\" t=\"inlineStr\"><x:is><x:t>遠く</x:t></x:is></x:c>") })
                 {
                     var ws = wb.AddNewPart<WorksheetPart>();
-                    ws.Worksheet = new S.Worksheet("<x:worksheet xmlns:x=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><x:dimension ref=\"A1:B1\"/><x:sheetData><x:row r=\"1\">" + cells + "</x:row></x:sheetData></x:worksheet>");
+                    ws.Worksheet = new S.Worksheet("<x:worksheet xmlns:x=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\">" + (name == "一" ? "<x:dimension ref=\"A1:B1\"/>" : "") + "<x:sheetData><x:row r=\"1\">" + cells + "</x:row></x:sheetData></x:worksheet>");
                     sheets.Append(new S.Sheet { Name = name, SheetId = (uint)sheets.Count() + 1, Id = wb.GetIdOfPart(ws) });
                 }
                 var first = wb.WorksheetParts.First(p => wb.GetIdOfPart(p) == sheets.Elements<S.Sheet>().First().Id);
                 var dp = first.AddNewPart<DrawingsPart>();
                 var img = dp.AddImagePart(ImagePartType.Png);
                 img.FeedData(new MemoryStream(Convert.FromBase64String(Png)));
+                var pic = "<xdr:pic><xdr:nvPicPr><xdr:cNvPr id=\"2\" name=\"p\"/><xdr:cNvPicPr/></xdr:nvPicPr><xdr:blipFill><a:blip r:embed=\"" + dp.GetIdOfPart(img) + "\"/></xdr:blipFill><xdr:spPr/></xdr:pic><xdr:clientData/>";
                 dp.WorksheetDrawing = new DocumentFormat.OpenXml.Drawing.Spreadsheet.WorksheetDrawing(
-                    "<xdr:wsDr xmlns:xdr=\"http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"><xdr:oneCellAnchor><xdr:from><xdr:col>1</xdr:col><xdr:colOff>0</xdr:colOff><xdr:row>1</xdr:row><xdr:rowOff>0</xdr:rowOff></xdr:from><xdr:ext cx=\"9525\" cy=\"9525\"/><xdr:pic><xdr:nvPicPr><xdr:cNvPr id=\"2\" name=\"p\"/><xdr:cNvPicPr/></xdr:nvPicPr><xdr:blipFill><a:blip r:embed=\"" + dp.GetIdOfPart(img) + "\"/></xdr:blipFill><xdr:spPr/></xdr:pic><xdr:clientData/></xdr:oneCellAnchor></xdr:wsDr>");
+                    "<xdr:wsDr xmlns:xdr=\"http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"><xdr:oneCellAnchor><xdr:from><xdr:col>1</xdr:col><xdr:colOff>0</xdr:colOff><xdr:row>1</xdr:row><xdr:rowOff>0</xdr:rowOff></xdr:from><xdr:ext cx=\"9525\" cy=\"9525\"/>" + pic + "</xdr:oneCellAnchor>"
+                    + "<xdr:twoCellAnchor><xdr:from><xdr:col>3</xdr:col><xdr:colOff>0</xdr:colOff><xdr:row>0</xdr:row><xdr:rowOff>0</xdr:rowOff></xdr:from><xdr:to><xdr:col>4</xdr:col><xdr:colOff>0</xdr:colOff><xdr:row>1</xdr:row><xdr:rowOff>0</xdr:rowOff></xdr:to>" + pic + "</xdr:twoCellAnchor></xdr:wsDr>");
                 first.Worksheet.Append(new S.Drawing { Id = first.GetIdOfPart(dp) });
                 wb.Workbook = new S.Workbook(sheets);
                 AddCore(doc, doc.AddCoreFilePropertiesPart());
@@ -189,13 +194,14 @@ namespace Cydevex.Tests.Documents
             Assert.Equal("漢字", sheet[0][0].Text);
             Assert.Equal("42", sheet[0][1].Text);
             Assert.Equal("二枚目", ((ITable)doc.Chapters[1])[0][0].Text);
+            Assert.Equal("遠く", ((ITable)doc.Chapters[1])[0][6].Text);
             var ruby = Assert.Single(doc.Rubies);
             Assert.Equal(("漢字", "かんじ"), (ruby.Word, ruby.Reading));
             Assert.Equal("かんじ", ((ITable)Open(path, s => s.ReplaceRuby = true).Chapters[0])[0][0].Text);
 
-            // The picture anchored on B2 belongs to that cell alone.
-            var withPictures = sheet.GetCellsRowFirst().Where(c => c.ImageProviders.Count > 0).ToList();
-            Assert.Equal((1, 1), (Assert.Single(withPictures).ColumnIndex, withPictures[0].RowIndex));
+            // The picture anchored on B2 belongs to that cell alone, the one from D1 to E2 to all four.
+            var withPictures = sheet.GetCellsRowFirst().Where(c => c.ImageProviders.Count > 0).Select(c => (c.ColumnIndex, c.RowIndex));
+            Assert.Equal(new[] { (3, 0), (4, 0), (1, 1), (3, 1), (4, 1) }, withPictures);
         }
 
         [Fact]

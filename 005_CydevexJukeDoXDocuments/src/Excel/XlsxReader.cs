@@ -70,6 +70,12 @@ namespace Cydevex.JukeDoX.Documents.Excel
 
         Point GetDemension(WorksheetPart wspart)
         {
+            // The dimension element is optional; without it the cells themselves give the last column and row.
+            if (wspart.Worksheet.SheetDimension == null)
+            {
+                var ps = wspart.Worksheet.Descendants<Cell>().Select(c => c.GetPosition()).ToList();
+                return new Point(ps.Select(p => p.X).DefaultIfEmpty().Max(), ps.Select(p => p.Y).DefaultIfEmpty().Max());
+            }
             return wspart.Worksheet.SheetDimension.Reference.Value.Split(':').Last().ToExcelPosition();
         }
 

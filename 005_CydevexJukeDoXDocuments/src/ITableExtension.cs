@@ -5,7 +5,8 @@ namespace Cydevex.JukeDoX.Documents {
     public static class ITableExtension {
 
         /// <summary>
-        /// Both ranges are inclusive, and upper bounds are clamped to the last column and row.
+        /// Both ranges are inclusive, and upper bounds are clamped to the last column and row; a row
+        /// shorter than ColumnCount (CSV and Word tables) gives no cell for its missing columns.
         /// The order is column by column: (r0,c0),(r1,c0),(r0,c1),(r1,c1).
         /// </summary>
         public static IEnumerable<DocumentTableCell> GetCellRangeColumnFirst(this ITable t, int colFrom, int colTo, int rowFrom, int rowTo) {
@@ -14,7 +15,7 @@ namespace Cydevex.JukeDoX.Documents {
             for (var i = colFrom; i <= colmax; i++) {
                 for (var j = rowFrom; j <= rowmax; j++) {
                     var r = t[j];
-                    yield return r[i];
+                    if (i < r.Count) yield return r[i];
                 }
             }
         }
@@ -27,19 +28,19 @@ namespace Cydevex.JukeDoX.Documents {
             for (var i = rowFrom; i <= rowmax; i++) {
                 for (var j = colFrom; j <= colmax; j++) {
                     var r = t[i];
-                    yield return r[j];
+                    if (j < r.Count) yield return r[j];
                 }
             }
         }
 
         /// <summary>
-        /// Every row must have at least ColumnCount cells. Cells are yielded column by column.
+        /// Cells are yielded column by column; a row shorter than ColumnCount has no cell in its missing columns.
         /// </summary>
         public static IEnumerable<DocumentTableCell> GetCellsColumnFirst(this ITable t) {
             var i = 0;
             while (i < t.ColumnCount) {
                 foreach (var r in t) {
-                    yield return r[i];
+                    if (i < r.Count) yield return r[i];
                 }
                 i++;
             }

@@ -321,13 +321,15 @@ namespace Cydevex.Tests.Documents
         }
 
         [Fact]
-        public void CellRangeStopsAtTheLastColumnAndRow()
+        public void CellRangeStopsAtTheLastColumnAndRowAndAtAShortRowsEnd()
         {
+            // The trailing newline gives a last row of one empty cell.
             var path = Fixtures.NewPath("grid.csv");
-            File.WriteAllText(path, Fixtures.Lines("a,b", "c,d"));
+            File.WriteAllText(path, Fixtures.Lines("a,b", "c,d", ""));
             var table = (ITable)new DocumentFactory().GetDocument(path).Document.Chapters[0];
             Assert.Equal(new[] { "b", "d" }, table.GetCellRangeColumnFirst(1, 9, 0, 9).Select(c => c.Text));
-            Assert.Equal(new[] { "c", "d" }, table.GetCellRangeRowFirst(0, 9, 1, 9).Select(c => c.Text));
+            Assert.Equal(new[] { "c", "d", "" }, table.GetCellRangeRowFirst(0, 9, 1, 9).Select(c => c.Text));
+            Assert.Equal(new[] { "a", "c", "", "b", "d" }, table.GetCellsColumnFirst().Select(c => c.Text));
         }
     }
 }

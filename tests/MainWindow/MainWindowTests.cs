@@ -203,6 +203,35 @@ namespace Cydevex.Tests.MainWindow
         }
 
         [Fact]
+        public void PressingAFileAndMovingTheMouseSlightlyChoosesItWithoutADrag()
+        {
+            using (var w = new Window())
+            {
+                w.Call("OpenDocuments", new object[] { new[] { "a", "b", "c" }.Select(n => Txt(n, n + ".txt")).ToArray() });
+                var grid = w.Find<DataGridView>("dataGridViewFiles");
+                var cell = grid.GetCellDisplayRectangle(0, 2, false);
+                void Mouse(string on, int x, int y) => typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + x, cell.Y + y, 0) });
+                bool moving = false, dragged = false;
+                grid.QueryContinueDrag += (s, e) => dragged = true;
+                // Mono's drag runs a loop of its own until the button is up; an Escape key posted from another thread ends it.
+                var post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethods(BindingFlags.NonPublic | BindingFlags.Static)
+                    .Single(m => m.Name == "PostMessage" && m.GetParameters().Length == 4);
+                var escape = new object[] { grid.Handle, Enum.ToObject(post.GetParameters()[1].ParameterType, 0x100), (IntPtr)27, IntPtr.Zero };
+                using (new System.Threading.Timer(_ => { if (moving) post.Invoke(null, escape); }, null, 50, 50))
+                {
+                    Mouse("OnMouseDown", 10, 5);
+                    moving = true;
+                    Mouse("OnMouseMove", 11, 6);
+                    moving = false;
+                    Mouse("OnMouseUp", 11, 6);
+                }
+                Assert.False(dragged);
+                Assert.Equal("c.txt", Path.GetFileName(w.Logic.Document.CurrentItem.FilePath));
+            }
+        }
+
+        [Fact]
         public void ZoomFontAndImagesChangeTheView()
         {
             using (var w = new Window())

@@ -36,7 +36,7 @@ namespace Cydevex.JukeDoX.Controls
         public JDDataGridView()
         {
             InitializeComponent();
-            scrollTimer = new Timer();
+            scrollTimer = new Timer(components);
             scrollTimer.Interval = 100;
             scrollTimer.Enabled = false;
             scrollTimer.Tick += scrollTimer_Tick;
@@ -70,10 +70,12 @@ namespace Cydevex.JukeDoX.Controls
         {
             base.OnCellMouseMove(e);
             // A drag starts only when the left button moves outside the system drag box around the
-            // press point on a row, so a small jitter while clicking does not start one.
+            // press point on a row, so a small jitter while clicking does not start one. e is
+            // relative to the cell and the box to the grid, so the cell's place is added back.
+            var cell = GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
             if ((e.Button & MouseButtons.Left) == MouseButtons.Left
                 && dragBoxFromMouseDown != Rectangle.Empty
-                && !dragBoxFromMouseDown.Contains(e.X, e.Y)
+                && !dragBoxFromMouseDown.Contains(cell.X + e.X, cell.Y + e.Y)
                 && rowIndexFromMouseDown >= 0
                 && Rows.Count > 0)
                 DoDragDrop(Rows[rowIndexFromMouseDown], DragDropEffects.Move);
@@ -87,6 +89,7 @@ namespace Cydevex.JukeDoX.Controls
             // Resetting to -1 stops a later mouse move from dragging a row that was pressed
             // earlier.
             rowIndexFromMouseDown = -1;
+            scrollTimer.Stop();
             // AllowDrop is on only between a row press and its release or drop, so the grid
             // accepts drops only while one of its own rows is in hand.
             AllowDrop = false;
@@ -244,7 +247,7 @@ namespace Cydevex.JukeDoX.Controls
                 //マウスがこの矩形の外に出たらDragDropを開始する
                 dragBoxFromMouseDown = new Rectangle(new Point(e.X - (dragSize.Width / 2),
                     e.Y - (dragSize.Height / 2)), dragSize);
-                // Started on a row press and stopped only on a drop.
+                // Started on a row press and stopped on its release or a drop.
                 scrollTimer.Start();
                 AllowDrop = true;
             }

@@ -232,6 +232,19 @@ namespace Cydevex.Tests.MainWindow
         }
 
         [Fact]
+        public void AnEmptyCellOfAShortRowOpensForEditing()
+        {
+            using (var w = new Window())
+            {
+                w.Call("OpenDocuments", new object[] { new[] { Txt(Fixtures.Lines("a,b", "c"), "short.csv") } });
+                var table = w.Find<DataGridView>("dataGridViewTable");
+                w.Choose("dataGridViewTable", 1, 1);
+                Assert.True(table.BeginEdit(true));
+                Assert.Equal("", table.EditingControl.Text);
+            }
+        }
+
+        [Fact]
         public void ZoomFontAndImagesChangeTheView()
         {
             using (var w = new Window())

@@ -24,9 +24,9 @@ namespace Cydevex.JukeDoX.Controls {
             InitializeEditingControl(Int32 rowIndex, Object
                                          initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle) {
             DocumentTableCell cell = this.Value as DocumentTableCell;
-            // The editor starts from the wrapped cell's Text, and the formatted value passed in is
-            // not used.
-            base.InitializeEditingControl(rowIndex, cell.Text, dataGridViewCellStyle);
+            // The editor starts from the wrapped cell's Text; the formatted value passed in is used
+            // only for a cell that wraps none (Value null, as in a row shorter than the table).
+            base.InitializeEditingControl(rowIndex, cell != null ? cell.Text : initialFormattedValue, dataGridViewCellStyle);
         }
 
         public override Object

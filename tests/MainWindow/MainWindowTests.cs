@@ -10,7 +10,9 @@ using Cydevex.JukeDoX;
 using Cydevex.JukeDoX.Activation;
 using Cydevex.JukeDoX.Documents;
 using Cydevex.Tests.Documents;
+using DocumentFormat.OpenXml.Packaging;
 using Xunit;
+using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace Cydevex.Tests.MainWindow
 {
@@ -241,6 +243,39 @@ namespace Cydevex.Tests.MainWindow
                 w.Choose("dataGridViewTable", 1, 1);
                 Assert.True(table.BeginEdit(true));
                 Assert.Equal("", table.EditingControl.Text);
+            }
+        }
+
+        [Fact]
+        public void AHeadingPictureThatCannotBeReadLeavesTheTextAndTheOtherPicturesShown()
+        {
+            var path = Fixtures.NewPath("broken-picture.docx");
+            using (var doc = WordprocessingDocument.Create(path, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                var main = doc.AddMainDocumentPart();
+                main.AddNewPart<StyleDefinitionsPart>().Styles = new W.Styles(new W.Style(
+                    new W.StyleParagraphProperties(new W.OutlineLevel { Val = 0 })) { Type = W.StyleValues.Paragraph, StyleId = "H1" });
+                string Picture(byte[] data)
+                {
+                    var img = main.AddImagePart(ImagePartType.Png);
+                    img.FeedData(new MemoryStream(data));
+                    return "<w:r><w:drawing><wp:inline><a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:pic><pic:blipFill><a:blip r:embed=\""
+                        + main.GetIdOfPart(img) + "\"/></pic:blipFill></pic:pic></a:graphicData></a:graphic></wp:inline></w:drawing></w:r>";
+                }
+                W.Paragraph Para(string style, string text, string picture) => new W.Paragraph("<w:p xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\" xmlns:wp=\"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" xmlns:pic=\"http://schemas.openxmlformats.org/drawingml/2006/picture\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\">"
+                    + (style == null ? "" : "<w:pPr><w:pStyle w:val=\"" + style + "\"/></w:pPr>") + "<w:r><w:t>" + text + "</w:t></w:r>" + picture + "</w:p>");
+                main.Document = new W.Document(new W.Body(
+                    Para("H1", "見出し", Picture(new byte[] { 1, 2, 3 })), Para(null, "本文", Picture(Convert.FromBase64String(Fixtures.Png)))));
+                Fixtures.AddCore(doc, doc.AddCoreFilePropertiesPart());
+            }
+            using (var w = new Window())
+            {
+                w.Logic.Setting.ViewSetting.ShowImage = true;
+                w.Modal(() => w.Call("OpenDocuments", new object[] { new[] { path } }));
+                Assert.Empty(w.Messages);
+                Assert.Equal("本文", w.Find<RichTextBox>("jdRichTextBoxTexts").Text.Trim());
+                Assert.Single(w.Find<FlowLayoutPanel>("flowLayoutPanelTexts").Controls);
+                Assert.False(w.Find<SplitContainer>("splitContainerText").Panel2Collapsed);
             }
         }
 

@@ -315,7 +315,7 @@ namespace Cydevex.JukeDoX.Controls
 
         private void ShowCellImages()
         {
-            flowLayoutPanelImages.Controls.Clear();
+            TextBlockViewPanel.ClearImages(flowLayoutPanelImages);
             if (dataGridView.CurrentCell?.Value is DocumentTableCell cell)
             {
                 foreach (var provider in cell.ImageProviders)

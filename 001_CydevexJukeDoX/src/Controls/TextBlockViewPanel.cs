@@ -50,7 +50,26 @@ namespace Cydevex.JukeDoX.Controls
         {
             var img = Image.FromStream(stream);
             // Mono draws no 24bpp picture (JPEG, RGB PNG) that fills a double-buffered PictureBox; a 32bpp copy it draws.
-            return CopiesRgbImages && img.PixelFormat == PixelFormat.Format24bppRgb ? new Bitmap(img) : img;
+            if (!CopiesRgbImages || img.PixelFormat != PixelFormat.Format24bppRgb)
+                return img;
+            using (img)
+                return new Bitmap(img);
+        }
+
+        /// <summary>
+        /// Empties an image pane. Controls.Clear alone leaves the removed PictureBoxes and their
+        /// pictures to the finalizer, so each reset would pile up bitmaps and handles.
+        /// </summary>
+        internal static void ClearImages(Control pane)
+        {
+            var boxes = new Control[pane.Controls.Count];
+            pane.Controls.CopyTo(boxes, 0);
+            pane.Controls.Clear();
+            foreach (var box in boxes)
+            {
+                (box as PictureBox)?.Image?.Dispose();
+                box.Dispose();
+            }
         }
         #region 呼び出し元とのやり取りイベント
 
@@ -193,9 +212,9 @@ namespace Cydevex.JukeDoX.Controls
             jdRichTextBoxHeadding.Text = string.Empty;
             // Removes the image controls so TryShowImage counts zero images until the next
             // Reset(tb).
-            flowLayoutPanelHeadding.Controls.Clear();
+            ClearImages(flowLayoutPanelHeadding);
             jdRichTextBoxTexts.Text = string.Empty;
-            flowLayoutPanelTexts.Controls.Clear();
+            ClearImages(flowLayoutPanelTexts);
         }
 
         /// <summary>
@@ -387,14 +406,22 @@ namespace Cydevex.JukeDoX.Controls
             jdRichTextBoxHeadding.SetTagColor();
 
             // 画像を反映
-            flowLayoutPanelHeadding.Controls.Clear();
+            ClearImages(flowLayoutPanelHeadding);
             if (TextBlock?.Heading != null)
             {
                 foreach (Documents.IImageProvider imageProvider in TextBlock.Heading.ImageProviders)
                 {
-                    var img = LoadImage(imageProvider.GetImage());
-                    var ctrlImg = new PictureBox() { Image = img, SizeMode = PictureBoxSizeMode.AutoSize };
-                    flowLayoutPanelHeadding.Controls.Add(ctrlImg);
+                    // As in the texts: one unreadable image is logged and skipped.
+                    try
+                    {
+                        var img = LoadImage(imageProvider.GetImage());
+                        var ctrlImg = new PictureBox() { Image = img, SizeMode = PictureBoxSizeMode.AutoSize };
+                        flowLayoutPanelHeadding.Controls.Add(ctrlImg);
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.Here().Error(ex, "");
+                    }
                 }
             }
         }
@@ -413,7 +440,7 @@ namespace Cydevex.JukeDoX.Controls
             jdRichTextBoxTexts.SetTagColor();
 
             // 画像を反映
-            flowLayoutPanelTexts.Controls.Clear();
+            ClearImages(flowLayoutPanelTexts);
             if (TextBlock?.Texts != null)
             {
                 foreach (Documents.IImageProvider imageProvider in TextBlock.Texts.ImageProviders)

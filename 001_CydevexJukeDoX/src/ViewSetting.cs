@@ -57,9 +57,9 @@ namespace Cydevex.JukeDoX
 
       set
       {
-        // Steps under 0.5 are ignored. From 1.0, setting 1.4 keeps 1.0 and raises nothing, while
-        // 1.5 is stored.
-        if (Math.Abs(value - _ZoomRatio) < 0.5f)
+        // Only a float rounding difference counts as no change; from 1.0, setting 1.2 is stored
+        // and raised, as is each 0.5 step of the zoom menu.
+        if (Math.Abs(value - _ZoomRatio) < 0.001f)
           return;
 
         _ZoomRatio = value;

@@ -204,6 +204,10 @@ namespace Cydevex.Tests.Settings
             Assert.Equal(2f, logic.Setting.ViewSetting.ZoomRatio);
             Assert.Equal(2f, Prop(text, "ZoomFactor"));
             Assert.True((bool)Prop(text, "ShowImage"));
+            // A step finer than the zoom menu's 0.5 is kept and shown too.
+            Set(On<NumericUpDown>("tabPageView", "numericUpDownZoom"), 2.3);
+            Assert.Equal(2.3f, logic.Setting.ViewSetting.ZoomRatio);
+            Assert.Equal(2.3f, Prop(text, "ZoomFactor"));
         }
 
         [Fact]

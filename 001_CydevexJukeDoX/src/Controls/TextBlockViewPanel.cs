@@ -161,9 +161,9 @@ namespace Cydevex.JukeDoX.Controls
             get { return _ZoomFactor; }
             set
             {
-                // Changes smaller than 0.5 are ignored. Going from 1.0 to 1.25 keeps both boxes at
-                // 1.0, while 1.0 to 1.5 is applied. Fine steps of zoom never reach the boxes.
-                if (Math.Abs(value - _ZoomFactor) < 0.5f)
+                // Only a float rounding difference counts as the same zoom; 1.0 to 1.25 is applied
+                // to both boxes like 1.0 to 1.5.
+                if (Math.Abs(value - _ZoomFactor) < 0.001f)
                     return;
                 jdRichTextBoxHeadding.ZoomFactor = value;
                 jdRichTextBoxTexts.ZoomFactor = value;

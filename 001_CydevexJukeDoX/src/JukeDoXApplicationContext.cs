@@ -129,10 +129,12 @@ namespace Cydevex.JukeDoX
                     .OrderByDescending(x => x.IsModified)
                     .ThenBy(x => x.IsEditing)
                     .ToList();
-                var f = new ExitingConfirmForm(v, logic);
-                var drs = f.ShowDialog();
-                // Only Cancel keeps the window open; any other dialog result lets it close.
-                e.Cancel = (drs == DialogResult.Cancel);
+                using (var f = new ExitingConfirmForm(v, logic))
+                {
+                    var drs = f.ShowDialog();
+                    // Only Cancel keeps the window open; any other dialog result lets it close.
+                    e.Cancel = (drs == DialogResult.Cancel);
+                }
             }
         }
 

@@ -134,6 +134,7 @@ namespace Cydevex.JukeDoX.Controls
             //ImageAttributesを使用して画像を再描画する
             var rect = new Rectangle(0, 0, i.Width, i.Height);
 
+            using (imageAtt)
             using (var g = Graphics.FromImage(bitmap))
             {
                 // Drawing with the ImageAttributes applies the colour matrix to every pixel as it
@@ -161,6 +162,7 @@ namespace Cydevex.JukeDoX.Controls
             //ImageAttributesを使用して画像を再描画する
             var rect = new Rectangle(0, 0, i.Width, i.Height);
 
+            using (imageAtt)
             using (var g = Graphics.FromImage(bitmap))
             {
                 g.DrawImage(i, rect, 0, 0, i.Width, i.Height, GraphicsUnit.Pixel, imageAtt);
@@ -187,6 +189,7 @@ namespace Cydevex.JukeDoX.Controls
             //ImageAttributesを使用して画像を再描画する
             var rect = new Rectangle(0, 0, i.Width, i.Height);
 
+            using (imageAtt)
             using (var g = Graphics.FromImage(bitmap))
             {
                 g.DrawImage(i, rect, 0, 0, i.Width, i.Height, GraphicsUnit.Pixel, imageAtt);

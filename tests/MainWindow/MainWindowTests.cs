@@ -10,7 +10,9 @@ using Cydevex.JukeDoX;
 using Cydevex.JukeDoX.Activation;
 using Cydevex.JukeDoX.Documents;
 using Cydevex.Tests.Documents;
+using DocumentFormat.OpenXml.Packaging;
 using Xunit;
+using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace Cydevex.Tests.MainWindow
 {
@@ -199,6 +201,81 @@ namespace Cydevex.Tests.MainWindow
                 w.Call("OpenPlaylist", playlist);
                 Assert.Equal(new[] { 2, 1, 0 }.Select(i => names[i]), w.Files);
                 Assert.Equal(names[1], Path.GetFileName(w.Logic.Document.CurrentItem.FilePath));
+            }
+        }
+
+        [Fact]
+        public void PressingAFileAndMovingTheMouseSlightlyChoosesItWithoutADrag()
+        {
+            using (var w = new Window())
+            {
+                w.Call("OpenDocuments", new object[] { new[] { "a", "b", "c" }.Select(n => Txt(n, n + ".txt")).ToArray() });
+                var grid = w.Find<DataGridView>("dataGridViewFiles");
+                var cell = grid.GetCellDisplayRectangle(0, 2, false);
+                void Mouse(string on, int x, int y) => typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + x, cell.Y + y, 0) });
+                bool moving = false, dragged = false;
+                grid.QueryContinueDrag += (s, e) => dragged = true;
+                // Mono's drag runs a loop of its own until the button is up; an Escape key posted from another thread ends it.
+                var post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethods(BindingFlags.NonPublic | BindingFlags.Static)
+                    .Single(m => m.Name == "PostMessage" && m.GetParameters().Length == 4);
+                var escape = new object[] { grid.Handle, Enum.ToObject(post.GetParameters()[1].ParameterType, 0x100), (IntPtr)27, IntPtr.Zero };
+                using (new System.Threading.Timer(_ => { if (moving) post.Invoke(null, escape); }, null, 50, 50))
+                {
+                    Mouse("OnMouseDown", 10, 5);
+                    moving = true;
+                    Mouse("OnMouseMove", 11, 6);
+                    moving = false;
+                    Mouse("OnMouseUp", 11, 6);
+                }
+                Assert.False(dragged);
+                Assert.Equal("c.txt", Path.GetFileName(w.Logic.Document.CurrentItem.FilePath));
+            }
+        }
+
+        [Fact]
+        public void AnEmptyCellOfAShortRowOpensForEditing()
+        {
+            using (var w = new Window())
+            {
+                w.Call("OpenDocuments", new object[] { new[] { Txt(Fixtures.Lines("a,b", "c"), "short.csv") } });
+                var table = w.Find<DataGridView>("dataGridViewTable");
+                w.Choose("dataGridViewTable", 1, 1);
+                Assert.True(table.BeginEdit(true));
+                Assert.Equal("", table.EditingControl.Text);
+            }
+        }
+
+        [Fact]
+        public void AHeadingPictureThatCannotBeReadLeavesTheTextAndTheOtherPicturesShown()
+        {
+            var path = Fixtures.NewPath("broken-picture.docx");
+            using (var doc = WordprocessingDocument.Create(path, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                var main = doc.AddMainDocumentPart();
+                main.AddNewPart<StyleDefinitionsPart>().Styles = new W.Styles(new W.Style(
+                    new W.StyleParagraphProperties(new W.OutlineLevel { Val = 0 })) { Type = W.StyleValues.Paragraph, StyleId = "H1" });
+                string Picture(byte[] data)
+                {
+                    var img = main.AddImagePart(ImagePartType.Png);
+                    img.FeedData(new MemoryStream(data));
+                    return "<w:r><w:drawing><wp:inline><a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:pic><pic:blipFill><a:blip r:embed=\""
+                        + main.GetIdOfPart(img) + "\"/></pic:blipFill></pic:pic></a:graphicData></a:graphic></wp:inline></w:drawing></w:r>";
+                }
+                W.Paragraph Para(string style, string text, string picture) => new W.Paragraph("<w:p xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\" xmlns:wp=\"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" xmlns:pic=\"http://schemas.openxmlformats.org/drawingml/2006/picture\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\">"
+                    + (style == null ? "" : "<w:pPr><w:pStyle w:val=\"" + style + "\"/></w:pPr>") + "<w:r><w:t>" + text + "</w:t></w:r>" + picture + "</w:p>");
+                main.Document = new W.Document(new W.Body(
+                    Para("H1", "見出し", Picture(new byte[] { 1, 2, 3 })), Para(null, "本文", Picture(Convert.FromBase64String(Fixtures.Png)))));
+                Fixtures.AddCore(doc, doc.AddCoreFilePropertiesPart());
+            }
+            using (var w = new Window())
+            {
+                w.Logic.Setting.ViewSetting.ShowImage = true;
+                w.Modal(() => w.Call("OpenDocuments", new object[] { new[] { path } }));
+                Assert.Empty(w.Messages);
+                Assert.Equal("本文", w.Find<RichTextBox>("jdRichTextBoxTexts").Text.Trim());
+                Assert.Single(w.Find<FlowLayoutPanel>("flowLayoutPanelTexts").Controls);
+                Assert.False(w.Find<SplitContainer>("splitContainerText").Panel2Collapsed);
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for WMI (System.Management), which Mono does not implement: the members 003's SystemData
+// Stand-in for WMI (System.Management), which Mono does not implement: the members Cydevex.Activation's SystemData
 // calls, for the classes and properties it asks for, read from this system (/etc/os-release, the
 // kernel release, /etc/machine-id, /proc/meminfo, /proc/cpuinfo).
 using System.Collections;

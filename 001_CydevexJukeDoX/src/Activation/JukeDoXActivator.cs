@@ -6,7 +6,7 @@ using Serilog;
 namespace Cydevex.JukeDoX.Activation
 {
     /// <summary>
-    /// The licence check at start-up, over 003's ActivationManager.
+    /// The licence check at start-up, over Cydevex.Activation's ActivationManager.
     /// </summary>
     public class JukeDoXActivator
     {

@@ -1,6 +1,6 @@
 // Stand-in for NAudio's Windows playback devices: WasapiOut and AudioClientShareMode (NAudio.Wasapi),
 // WaveOut (NAudio.WinMM) and DirectSoundOut, which NAudio.Core holds but which calls Windows'
-// dsound.dll (004 names this one through an alias: 004_Cydevex/NAudioStandin.cs). Each plays its
+// dsound.dll (Cydevex.Audio names this one through an alias: Cydevex.Audio/NAudioStandin.cs). Each plays its
 // provider at real time: into Debian's `aplay` where it is installed, otherwise to no speaker, a
 // clock that consumes the data at the format's byte rate. PlaybackStopped is raised at the end of
 // the data, on Stop, and when reading fails. NAUDIO_AUDIODEV names the output device (as AUDIODEV

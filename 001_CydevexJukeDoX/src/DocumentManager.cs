@@ -11,7 +11,7 @@ namespace Cydevex.JukeDoX
 {
     /// <summary>
     /// The files the user works on (FileList) and, for each one opened, its document, read
-    /// through 005's DocumentFactory with the program's ReaderSetting; the current file, document,
+    /// through Cydevex.JukeDoX.Documents's DocumentFactory with the program's ReaderSetting; the current file, document,
     /// chapter and text, each change raised as PropertyChanged with the property's name.
     /// </summary>
     public class DocumentManager : INotifyPropertyChanged

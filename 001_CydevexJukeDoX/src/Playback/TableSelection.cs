@@ -5,7 +5,7 @@ using Cydevex.JukeDoX.Documents;
 namespace Cydevex.JukeDoX.Playback
 {
   /// <summary>
-  /// A block of cells of a table (column and row ranges, both ends included, as 005's
+  /// A block of cells of a table (column and row ranges, both ends included, as Cydevex.JukeDoX.Documents's
   /// ITableExtension.GetCellRange* take them) and the order they are read in. The "from this
   /// cell" requests carry the chosen cell as the block's first cell (GetCellsFrom).
   /// </summary>

@@ -64,7 +64,7 @@ namespace Cydevex.JukeDoX
         public ViewSetting ViewSetting { get; }
 
         /// <summary>
-        /// The Nuance voices' dictionary folders, voice, rate and volume (006).
+        /// The Nuance voices' dictionary folders, voice, rate and volume (Cydevex.Voices.Nuance.GUI).
         /// </summary>
         public NuanceSetting NuanceSetting { get; }
 

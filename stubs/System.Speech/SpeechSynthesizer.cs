@@ -2,7 +2,7 @@
 // VoiceInfo) over the SAPI voices of a Windows machine, handing speech on to Debian's espeak-ng,
 // which runs as a process. The installed voices are espeak-ng's voices (`espeak-ng --voices`, vendor
 // "eSpeak NG") and the voices of System.Speech.Standin.voices beside this assembly, each spoken by
-// an espeak-ng voice under the vendor and culture given there (006 looks for vendor "Nuance").
+// an espeak-ng voice under the vendor and culture given there (Cydevex.Voices.Nuance.GUI looks for vendor "Nuance").
 // Rate (-10..10) and Volume (0..100) become espeak-ng's words per minute and amplitude. Speech goes
 // to espeak-ng's own audio output (silent where there is no sound card), to a wave file or to a
 // wave stream. The Nuance voices' control sequences in the text, <ESC>\toi=lhp\ (L&H+ phonetic

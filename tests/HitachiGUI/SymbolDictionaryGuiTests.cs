@@ -45,7 +45,7 @@ namespace Cydevex.Tests.HitachiGUI
             Hv = new HitVoiceControl(Setting);
             ViewModelLocator.Init(Hv.SymDict, Hv, User);
             Vm = new ViewModelLocator().Manager;
-            // Made now, while the container holds this engine (006's locator registers one too).
+            // Made now, while the container holds this engine (Cydevex.Voices.Nuance.GUI's locator registers one too).
             Assert.NotNull(new ViewModelLocator().Edit);
         }
 

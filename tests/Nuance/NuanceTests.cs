@@ -19,7 +19,7 @@ using Xunit;
 namespace Cydevex.Tests.Nuance
 {
     /// <summary>
-    /// The Nuance dictionary manager (006) as its window drives it, without the window: WPF does not
+    /// The Nuance dictionary manager (Cydevex.Voices.Nuance.GUI) as its window drives it, without the window: WPF does not
     /// run here, so the dialogs' Save (it asks with a MessageBox) and the pinyin dialog's view model
     /// (WPF font fields) are left out; entries are added as their Save adds them. The voices are the
     /// System.Speech stand-in's (stubs/System.Speech.Standin.voices: ja-JP, en-US, zh-CN).

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Hitachi speech engine ("HitVoice"): the two Windows DLLs, V3 and V4, that
- * 007_CydevexVoicesHitachi loads with LoadLibrary/GetProcAddress (HitVoiceDll*.cs) and drives
+ * Cydevex.Voices.Hitachi loads with LoadLibrary/GetProcAddress (HitVoiceDll*.cs) and drives
  * through HitVoiceWrapper.cs. This one source is built twice (Makefile: -DHV_VERSION=3 and 4)
  * into HitVoice/V3/hitvoice.so and HitVoice/V4/hitvoice.so; each file keeps its own state.
  * It exports the 50 HV* functions with the signatures of HitVoiceDelegates.cs and does plain
@@ -11,7 +11,7 @@
  *   (CP932) character codes as ints; 0..9 name the ten sign groups instead.
  * - Every function returns 0 when it succeeds, else one of the HV_ERR_* codes below;
  *   HVWaveOut returns 203 when there is nothing (left) to say.
- * - Text to phonetic symbols (HVMakeSym, HVTextPreset, HVTalk), in the notation that 007's
+ * - Text to phonetic symbols (HVMakeSym, HVTextPreset, HVTalk), in the notation that Cydevex.Voices.Hitachi's
  *   Phonetic classes parse: half-width kana morae, ' after the accented mora, / between words,
  *   | between phrases, each sentence ending in . or ?, a phrase may start with a wait digit.
  *   Hiragana and katakana are read as written (one word per run of one script); digits are
@@ -619,7 +619,7 @@ static void sym_preset(const char16_t *s)
         }
     }
     if (E->nmora) E->mora[E->nmora - 1].lineEnd = 1;
-    /* High/low per word, as 007's Word.cs draws it. */
+    /* High/low per word, as Cydevex.Voices.Hitachi's Word.cs draws it. */
     for (int a = 0, b; a < E->nmora; a = b) {
         int acc = -1;
         for (b = a; b < E->nmora && E->mora[b].word == E->mora[a].word; b++)

@@ -18,7 +18,7 @@ namespace Cydevex.JukeDoX
     /// <summary>
     /// The voice dialogs that the settings tab and the document view ask for: the dictionary
     /// editor (Cydevex.Voices.GUI) on the Hitachi or the Windows-voice dictionary, the sign-reading dialog (Cydevex.Voices.GUI),
-    /// the phonetic-symbol dictionary (009) and the Nuance dictionaries (Cydevex.Voices.Nuance.GUI). The last two are WPF
+    /// the phonetic-symbol dictionary (Cydevex.Voices.Hitachi.GUI) and the Nuance dictionaries (Cydevex.Voices.Nuance.GUI). The last two are WPF
     /// windows; where WPF is missing (Mono) they cannot open, and a message says so.
     /// </summary>
     internal class VoiceDialogs

@@ -297,7 +297,7 @@ namespace Cydevex.Tests.Settings
             Assert.Equal("DictionaryEditDialog: ユーザー辞書 - " + logic.Voices.Hitachi.Dictionary.DisplayName, Click("tabPageJPN", "jdButtonHitachiDic"));
             Assert.Equal("DictionaryEditDialog: ユーザー辞書 - " + logic.Voices.MS.Dictionary.DisplayName, Click("tabPageWinVoice", "buttonDictionary"));
             Assert.StartsWith("HitachiSignDialog", Click("tabPageJPN", "jdButtonSign"));
-            // The WPF windows (009's symbol dictionary, Cydevex.Voices.Nuance.GUI's Nuance dictionaries) cannot open under Mono.
+            // The WPF windows (Cydevex.Voices.Hitachi.GUI's symbol dictionary, Cydevex.Voices.Nuance.GUI's Nuance dictionaries) cannot open under Mono.
             Assert.Contains("WPF", Click("tabPageJPN", "jdButtonExpert"));
             Assert.Contains("WPF", Click("tabPageNuance", "buttonDictionary"));
             Assert.True(form.Visible);

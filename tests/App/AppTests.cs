@@ -23,7 +23,7 @@ using Xunit;
 namespace Cydevex.Tests.App
 {
     /// <summary>
-    /// The program as a user starts it: `mono JukeDoX.exe` from 001's build output, each start
+    /// The program as a user starts it: `mono JukeDoX.exe` from JukeDoX's build output, each start
     /// with a home of its own (settings, log, trial record, Mono registry, session lock).
     /// </summary>
     [Collection("JukeDoX program")]
@@ -94,7 +94,7 @@ namespace Cydevex.Tests.App
         }
 
         static string ExeDir([CallerFilePath] string here = "") =>
-            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "001_CydevexJukeDoX", "bin", Config, "net48"));
+            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "JukeDoX", "bin", Config, "net48"));
 
         readonly List<string> homes = new List<string>();
 

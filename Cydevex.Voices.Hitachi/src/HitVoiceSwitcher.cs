@@ -10,16 +10,16 @@ namespace Cydevex.Voices.Hitachi
         /// Loads both engine generations up front. Either constructor throws ArgumentException if
         /// its library or work buffer cannot be set up.
         /// </summary>
-        public HitVoiceSwitcher(IHitachiSetting init)
+        public HitVoiceSwitcher(IHitachiSetting setting)
         {
-            this.init = init;
-            V3 = new HitVoiceWrapper(init.HitachiV3DllPath, init.HitachiV3DataPath);
-            V4 = new HitVoiceWrapper(init.HitachiV4DllPath, init.HitachiV4DataPath);
+            this.setting = setting;
+            V3 = new HitVoiceWrapper(setting.HitachiV3DllPath, setting.HitachiV3DataPath);
+            V4 = new HitVoiceWrapper(setting.HitachiV4DllPath, setting.HitachiV4DataPath);
 
             // V4 is the default engine until SetKind picks another.
             Current = V4;
         }
-        private IHitachiSetting init;
+        private IHitachiSetting setting;
 
         /// <summary>
         /// Skips a null engine. The per-engine methods that use V3 and V4 directly do not skip it.

@@ -28,10 +28,10 @@ namespace Cydevex.Voices.Hitachi
 
             this.DLL = new HitVoiceDll(dllPath);
 
-            int filesize = 0;
+            int workSize = 0;
 
             // Workバッファサイズ取得
-            int ret = this.DLL.HVWorkBufSize(dataFolderPath, 1, 16384, ref filesize);
+            int ret = this.DLL.HVWorkBufSize(dataFolderPath, 1, 16384, ref workSize);
             if (ret != 0)
             {
                 throw new ArgumentException();
@@ -39,7 +39,7 @@ namespace Cydevex.Voices.Hitachi
 
             // Work memory sized by HVWorkBufSize and handed to the library by HVInitLib. It must
             // stay allocated until HVTermLib has run.
-            this.buffer = Marshal.AllocCoTaskMem(filesize);
+            this.buffer = Marshal.AllocCoTaskMem(workSize);
 
             ret = this.DLL.HVInitLib(this.buffer);
 
@@ -467,7 +467,7 @@ namespace Cydevex.Voices.Hitachi
         /// <summary>
         /// Each call allocates a fresh 8388608-byte array. The array is pinned so the garbage
         /// collector cannot move it while the library writes into it, and it is unpinned right
-        /// after the call. s receives the number of valid bytes; only endflag 1 marks the last
+        /// after the call. waveSize receives the number of valid bytes; only endflag 1 marks the last
         /// chunk.
         /// </summary>
         public HitVoiceWaveOutResult WaveOut()
@@ -476,13 +476,13 @@ namespace Cydevex.Voices.Hitachi
 
             GCHandle pinnedArray = GCHandle.Alloc(wav, GCHandleType.Pinned);
             IntPtr pointer = pinnedArray.AddrOfPinnedObject();
-            int s = 0;
+            int waveSize = 0;
             int endflag = 0;
-            int result = DLL.HVWaveOut(0, pointer, 8388608, ref s, ref endflag);
+            int result = DLL.HVWaveOut(0, pointer, 8388608, ref waveSize, ref endflag);
             pinnedArray.Free();
 
             var isEnd = endflag == 1;
-            return new HitVoiceWaveOutResult(result, wav, s, isEnd);
+            return new HitVoiceWaveOutResult(result, wav, waveSize, isEnd);
         }
 
 

@@ -186,15 +186,15 @@ namespace Cydevex.Voices.Hitachi
 
         private static IEnumerable<VoiceDictionaryEntry> GetEntries(HitVoiceSwitcher hv)
         {
-            IEnumerable<HitVoiceDicListWordExResult> user = ReadDict(hv.V3);
-            IEnumerable<HitVoiceDicListWordExResult> proper = ReadDict(hv.V4);
+            IEnumerable<HitVoiceDicListWordExResult> v3Results = ReadDict(hv.V3);
+            IEnumerable<HitVoiceDicListWordExResult> v4Results = ReadDict(hv.V4);
 
-            IEnumerable<HitVoiceDicListWordExResult> a = user.Where(r => !r.HasError);
-            IEnumerable<HitVoiceDicListWordExResult> b = proper.Where(r => !r.HasError);
+            IEnumerable<HitVoiceDicListWordExResult> v3Words = v3Results.Where(r => !r.HasError);
+            IEnumerable<HitVoiceDicListWordExResult> v4Words = v4Results.Where(r => !r.HasError);
             // Distinct keeps the first occurrence it sees. Because V4 entries come first, a V4
             // entry wins when both dictionaries hold the same word. ToArray makes both
             // dictionaries be read once, here.
-            IEnumerable<VoiceDictionaryEntry> l = b.Concat(a).Distinct(new ListWordExResultComparer()).ToArray().Select(CreateEntry);
+            IEnumerable<VoiceDictionaryEntry> l = v4Words.Concat(v3Words).Distinct(new ListWordExResultComparer()).ToArray().Select(CreateEntry);
             return l;
         }
 

@@ -194,8 +194,7 @@ namespace Cydevex.Voices.Hitachi
             // Distinct keeps the first occurrence it sees. Because V4 entries come first, a V4
             // entry wins when both dictionaries hold the same word. ToArray makes both
             // dictionaries be read once, here.
-            IEnumerable<VoiceDictionaryEntry> l = v4Words.Concat(v3Words).Distinct(new ListWordExResultComparer()).ToArray().Select(CreateEntry);
-            return l;
+            return v4Words.Concat(v3Words).Distinct(new ListWordExResultComparer()).ToArray().Select(CreateEntry);
         }
 
         private static VoiceDictionaryEntry CreateEntry(HitVoiceDicListWordExResult arg)
@@ -216,8 +215,7 @@ namespace Cydevex.Voices.Hitachi
             {
                 for (int i = 0; i < c.Count; i++)
                 {
-                    HitVoiceDicListWordExResult w = v.DicListWordEx(i);
-                    yield return w;
+                    yield return v.DicListWordEx(i);
                 }
             }
             v.DicClose(false);

@@ -19,8 +19,7 @@ namespace Cydevex.Voices.Hitachi
 
             // The delegate wraps a raw address inside hModule. It stays valid only while the
             // module is loaded.
-            T h = Marshal.GetDelegateForFunctionPointer<T>(lpProcAddress);
-            return h;
+            return Marshal.GetDelegateForFunctionPointer<T>(lpProcAddress);
         }
 
         /// <summary>

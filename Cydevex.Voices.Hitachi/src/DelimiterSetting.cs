@@ -16,77 +16,77 @@ namespace Cydevex.Voices.Hitachi
         {
             get
             {
-                return this.Values[0];
+                return this.Values[(int)DelimiterKind.Kuten];
             }
             set
             {
-                this.Values[0] = value;
+                this.Values[(int)DelimiterKind.Kuten] = value;
             }
         }
         public bool Touten
         {
             get
             {
-                return this.Values[1];
+                return this.Values[(int)DelimiterKind.Touten];
             }
             set
             {
-                this.Values[1] = value;
+                this.Values[(int)DelimiterKind.Touten] = value;
             }
         }
         public bool Gimon
         {
             get
             {
-                return this.Values[2];
+                return this.Values[(int)DelimiterKind.Gimon];
             }
             set
             {
-                this.Values[2] = value;
+                this.Values[(int)DelimiterKind.Gimon] = value;
             }
         }
         public bool Kantan
         {
             get
             {
-                return this.Values[3];
+                return this.Values[(int)DelimiterKind.Kantan];
             }
             set
             {
-                this.Values[3] = value;
+                this.Values[(int)DelimiterKind.Kantan] = value;
             }
         }
         public bool Comma
         {
             get
             {
-                return this.Values[4];
+                return this.Values[(int)DelimiterKind.Comma];
             }
             set
             {
-                this.Values[4] = value;
+                this.Values[(int)DelimiterKind.Comma] = value;
             }
         }
         public bool Period
         {
             get
             {
-                return this.Values[5];
+                return this.Values[(int)DelimiterKind.Period];
             }
             set
             {
-                this.Values[5] = value;
+                this.Values[(int)DelimiterKind.Period] = value;
             }
         }
         public bool Kaigyou
         {
             get
             {
-                return this.Values[6];
+                return this.Values[(int)DelimiterKind.Kaigyou];
             }
             set
             {
-                this.Values[6] = value;
+                this.Values[(int)DelimiterKind.Kaigyou] = value;
             }
         }
         /// <summary>
@@ -97,11 +97,11 @@ namespace Cydevex.Voices.Hitachi
         {
             get
             {
-                return this.Values[7];
+                return this.Values[(int)DelimiterKind.RenzokuKaigyou];
             }
             set
             {
-                this.Values[7] = value;
+                this.Values[(int)DelimiterKind.RenzokuKaigyou] = value;
             }
         }
 

@@ -154,7 +154,7 @@ namespace Cydevex.Audio
             }
             try
             {
-                var player = CreateDShow();
+                var player = CreateDSound();
                 player.Init(source);
                 return player;
             }
@@ -184,7 +184,7 @@ namespace Cydevex.Audio
             return CreateWasapi();
         }
 
-        IWavePlayer CreateDShow()
+        IWavePlayer CreateDSound()
         {
             var player = new DirectSoundOut();
             player.PlaybackStopped += player_PlaybackStopped;

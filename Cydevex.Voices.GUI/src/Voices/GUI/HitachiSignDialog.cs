@@ -103,14 +103,14 @@ namespace Cydevex.Voices.GUI
         /// <summary>
         /// データグリッドビューを初期化する
         /// </summary>
-        /// <param name="dataource">記号読み上げ設定</param>
-        private void InitDataGridView(IBindingList dataource)
+        /// <param name="dataSource">記号読み上げ設定</param>
+        private void InitDataGridView(IBindingList dataSource)
         {
             this.dataGridViewSigns.SuspendLayout();
             // Columns must not be generated from the bound item type; only the designer columns,
             // bound by DataPropertyName, are shown.
             this.dataGridViewSigns.AutoGenerateColumns = false;
-            this.dataGridViewSigns.DataSource = dataource;
+            this.dataGridViewSigns.DataSource = dataSource;
             this.dataGridViewSigns.ResumeLayout();
         }
 
@@ -120,10 +120,10 @@ namespace Cydevex.Voices.GUI
         private void InitListBox()
         {
             // 記号読み上げ設定を作る
-            var pair = this.GetDS().ToArray();
+            var pairs = this.GetDS().ToArray();
 
             //  リストボックス作る
-            this.listBoxGroupe.DataSource = pair;
+            this.listBoxGroupe.DataSource = pairs;
             this.listBoxGroupe.DisplayMember = "Item1";
             // SelectedValue is Item2, a nullable SignGroupe that is null for the all-signs entry.
             this.listBoxGroupe.ValueMember = "Item2";
@@ -230,10 +230,10 @@ namespace Cydevex.Voices.GUI
         /// <returns>保存するならTrue</returns>
         private bool ConfirmSave()
         {
-            var squ = Hitachi.Winforms.Properties.HitachiResources.ConfirmDicSave;
-            var cap = Hitachi.Winforms.Properties.HitachiResources.ConfirmDicSaveCaption;
+            var text = Hitachi.Winforms.Properties.HitachiResources.ConfirmDicSave;
+            var caption = Hitachi.Winforms.Properties.HitachiResources.ConfirmDicSaveCaption;
 
-            return (MessageBox.Show(squ, cap, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
+            return (MessageBox.Show(text, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
         }
 
         /// <summary>

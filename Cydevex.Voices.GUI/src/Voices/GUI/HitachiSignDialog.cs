@@ -150,14 +150,11 @@ namespace Cydevex.Voices.GUI
         /// </summary>
         private void SelectGroupe()
         {
-            var ds = this.listBoxGroupe;
-
             // The first entry carries a null group, so this branch binds the full Signs list
             // itself.
-            if (!(ds.SelectedValue is SignGroupe sg))
+            if (!(this.listBoxGroupe.SelectedValue is SignGroupe sg))
             {
-                var src = this.hitachiSign.Signs;
-                this.InitDataGridView(src);
+                this.InitDataGridView(this.hitachiSign.Signs);
                 return;
             }
 

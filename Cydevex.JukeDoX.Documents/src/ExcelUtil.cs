@@ -38,9 +38,9 @@ namespace Cydevex.JukeDoX.Documents
             // The column becomes X and the row becomes Y, both zero-based. For example, "B3" gives
             // (1, 2). The regex accepts lowercase letters, but ToIntIndex rejects them, and a
             // missing row number makes int.Parse throw.
-            int y = ToIntIndex(colname);
-            int x = int.Parse(rowname) - 1;
-            return new Point(y, x);
+            int x = ToIntIndex(colname);
+            int y = int.Parse(rowname) - 1;
+            return new Point(x, y);
         }
 
         /// <summary>

@@ -46,9 +46,9 @@ namespace Cydevex.JukeDoX.Documents.CSV
         /// </summary>
         private IEnumerable<ITableRow> GetRows()
         {
-            string line = GetString();
+            string text = GetString();
             // Row indexes start at 0 and follow line order.
-            return line.Split(new string[] { Environment.NewLine}, StringSplitOptions.None).Select((str, index) => CreateRow(str, index));
+            return text.Split(new string[] { Environment.NewLine}, StringSplitOptions.None).Select((str, index) => CreateRow(str, index));
         }
 
         private string GetString()

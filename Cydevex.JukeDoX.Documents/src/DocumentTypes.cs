@@ -137,9 +137,9 @@ namespace Cydevex.JukeDoX.Documents {
         /// the semicolon list is the pattern.
         /// </summary>
         protected string GetFilter() {
-            var str = string.Join(", ", Extensions);
-            var str2 = string.Join(";", Extensions);
-            return string.Format("{0} ({1})|{2}", Description, str, str2);
+            var shown = string.Join(", ", Extensions);
+            var patterns = string.Join(";", Extensions);
+            return string.Format("{0} ({1})|{2}", Description, shown, patterns);
         }
     }
 }

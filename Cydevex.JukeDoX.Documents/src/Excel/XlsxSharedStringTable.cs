@@ -14,10 +14,10 @@ namespace Cydevex.JukeDoX.Documents.Excel
             var range = pr.GetRubyRange();
             try
             {
-                var org = orig.Substring(range.Item1, range.Item2);
-                var yom = pr.InnerText;
+                var word = orig.Substring(range.Item1, range.Item2);
+                var reading = pr.InnerText;
 
-                return new RubyInfo() { Word = org, Reading = yom };
+                return new RubyInfo() { Word = word, Reading = reading };
             }
             catch (Exception ex)
             {

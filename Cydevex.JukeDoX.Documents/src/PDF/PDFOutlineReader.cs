@@ -454,10 +454,10 @@ namespace Cydevex.JukeDoX.Documents.PDF
             // The rectangle is in top-left-origin coordinates while getTop is in PDF bottom-left
             // space: with a 792pt page and top 700 this gives y=92 and height 700. A top the
             // bookmark leaves unset reads as -1 and stands for the top of the page.
-            float topade = xyz.getTop() == -1 ? mbox.getHeight() : xyz.getTop();
-            var height = mbox.getHeight() - topade;
+            float top = xyz.getTop() == -1 ? mbox.getHeight() : xyz.getTop();
+            var height = mbox.getHeight() - top;
             float width = mbox.getWidth();
-            return new _Float(left, height, width, topade);
+            return new _Float(left, height, width, top);
         }
 
         /// <summary>
@@ -484,8 +484,8 @@ namespace Cydevex.JukeDoX.Documents.PDF
             float left = 0f;
             var height = mbox.getHeight() - fitR.getTop(); //height - top = bottom
             float width = mbox.getWidth();
-            float topade = fitR.getTop();
-            return new _Float(left, height, width, topade);
+            float top = fitR.getTop();
+            return new _Float(left, height, width, top);
         }
 
         /// <summary>
@@ -511,10 +511,10 @@ namespace Cydevex.JukeDoX.Documents.PDF
             var mbox = fitW.getPage().getMediaBox();
             float left = 0f;
             // An unset top (-1), as with XYZ, stands for the top of the page.
-            float topade = fitW.getTop() == -1 ? mbox.getHeight() : fitW.getTop();
-            var height = mbox.getHeight() - topade; //height - top = bottom
+            float top = fitW.getTop() == -1 ? mbox.getHeight() : fitW.getTop();
+            var height = mbox.getHeight() - top; //height - top = bottom
             float width = mbox.getWidth();
-            return new _Float(left, height, width, topade);
+            return new _Float(left, height, width, top);
         }
 
         /// <summary>
@@ -540,8 +540,8 @@ namespace Cydevex.JukeDoX.Documents.PDF
             float left = fitH.getLeft();
             float width = mbox.getWidth();
             float height = mbox.getHeight();
-            float topade = 0;
-            return new _Float(left, topade, width, height);
+            float top = 0;
+            return new _Float(left, top, width, height);
         }
 
         /// <summary>
@@ -597,10 +597,10 @@ namespace Cydevex.JukeDoX.Documents.PDF
         {
             var mbox = p.getPage().getMediaBox();
             float left = 0f;
-            float topade = 0;
+            float top = 0;
             float width = mbox.getWidth();
             float height = mbox.getHeight();
-            return new _Float(left, topade, width, height);
+            return new _Float(left, top, width, height);
         }
 
         /// <summary>

@@ -33,15 +33,15 @@ namespace Cydevex.JukeDoX.Documents.PDF
             // The result is discarded.
             this.PDF.getDocumentCatalog().getPages();
 
-            var num = index + 1;
-            this.Name = $"ページ{num}";
+            var pageNumber = index + 1;
+            this.Name = $"ページ{pageNumber}";
             this.Heading = new DocumentText("", ImageProviders.Empty);
 
             DerivPDFTextStripper stripper = new DerivPDFTextStripper();
             stripper.setSortByPosition(true);
             // PDFTextStripper pages are 1-based, so the page index is shifted by one.
-            stripper.setStartPage(num);
-            stripper.setEndPage(num);
+            stripper.setStartPage(pageNumber);
+            stripper.setEndPage(pageNumber);
             string body = stripper.getText(pdf);
             this.Texts = new DocumentText(body, GetImages(page).ToList());
         }

@@ -87,9 +87,9 @@ namespace Cydevex.JukeDoX.Documents.Text
             {
                 // Cells are joined with a comma and a tab, one table row per line, after the table
                 // name.
-                var a = string.Join(",\t", item.Select(c => c.Text));
+                var line = string.Join(",\t", item.Select(c => c.Text));
 
-                sb.AppendLine(a);
+                sb.AppendLine(line);
             }
 
             return sb.ToString();

@@ -86,17 +86,17 @@ namespace Cydevex.JukeDoX.Documents.Word
             // Shrinks by 10% per pass until the width fits, so the result can be up to 10% under
             // the limit. With 7,620,000 EMU it takes four passes, giving a factor of 0.6561 and
             // 4,999,482 EMU. A zero or fitting width is left unscaled.
-            double zw_ad = 1;
+            double scale = 1;
             while (imgW > MaxWidth)
             {
                 imgW = imgW * 0.9;
-                zw_ad = zw_ad * 0.9;
+                scale = scale * 0.9;
             }
 
             this.X = (int)imgW;
             
             // The height is scaled by the same factor as the width, which keeps the aspect ratio.
-            double imgH = bounds.Height * 72f / this.img.VerticalResolution * 20f * 635f * zw_ad;
+            double imgH = bounds.Height * 72f / this.img.VerticalResolution * 20f * 635f * scale;
             this.Y = (int)imgH;
         }
 

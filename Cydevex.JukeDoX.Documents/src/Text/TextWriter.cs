@@ -15,9 +15,7 @@ namespace Cydevex.JukeDoX.Documents.Text
         /// </summary>
         public bool Save(string path, IDocument d)
         {
-            var tempPath = path;
-
-            using (var f = new System.IO.StreamWriter(tempPath, false, System.Text.Encoding.UTF8))
+            using (var f = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8))
             {
                 foreach(var line in GetLines(d))
                 {

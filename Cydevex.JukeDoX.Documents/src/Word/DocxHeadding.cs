@@ -21,7 +21,6 @@ namespace Cydevex.JukeDoX.Documents.Word
         {
             this.headding = headding;
             this.setting = setting;
-            var util = new TextUtil();
             // With ReplaceRuby set, ruby readings are folded into the text instead of the plain
             // run text.
             if(setting.ReplaceRuby)

@@ -18,9 +18,9 @@ namespace Cydevex.JukeDoX.Documents.Word
         {
             this.chapterSource = cs;
             setting = set;
-            this.Heading = this.DocxHeadding(cs);
+            this.Heading = this.GetHeading(cs);
 
-            this.Texts = this.DocxText(cs);
+            this.Texts = this.GetTexts(cs);
 
             this.Name = this.Heading?.Text;
             if (string.IsNullOrWhiteSpace(this.Name))
@@ -42,7 +42,7 @@ namespace Cydevex.JukeDoX.Documents.Word
 
         public DocumentText Texts { get; }
 
-        private DocumentText DocxHeadding(ChapterSource cs)
+        private DocumentText GetHeading(ChapterSource cs)
         {
             var t = "";
             if (this.setting.ReplaceRuby)
@@ -65,7 +65,7 @@ namespace Cydevex.JukeDoX.Documents.Word
                         , ImageGetter.ImageProviders(cs?.Headding).ToList());
         }
 
-        private DocumentText DocxText(ChapterSource cs)
+        private DocumentText GetTexts(ChapterSource cs)
         {
             var l = cs.Texts.ToList();
             var utl = new TextUtil();

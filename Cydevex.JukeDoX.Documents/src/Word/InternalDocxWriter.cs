@@ -114,11 +114,11 @@ namespace Cydevex.JukeDoX.Documents.Word
             else
                 level = 1;
 
-            var heading1 = new ParagraphStyleId { Val = level.ToString() };
+            var styleId = new ParagraphStyleId { Val = level.ToString() };
 
-            var paragraphProperties1 = new ParagraphProperties { ParagraphStyleId = heading1 };
+            var paragraphProperties = new ParagraphProperties { ParagraphStyleId = styleId };
 
-            p.ParagraphProperties = paragraphProperties1;
+            p.ParagraphProperties = paragraphProperties;
 
             // Images attached to the heading text are appended inline to the heading paragraph,
             // after its run.
@@ -149,12 +149,12 @@ namespace Cydevex.JukeDoX.Documents.Word
                 p.Append(run);
 
                 // Body paragraphs use style id "a", which must exist in the template.
-                var heading1 = new ParagraphStyleId { Val = "a" };
-                var paragraphProperties1 = new ParagraphProperties
+                var styleId = new ParagraphStyleId { Val = "a" };
+                var paragraphProperties = new ParagraphProperties
                 {
-                    ParagraphStyleId = heading1
+                    ParagraphStyleId = styleId
                 };
-                p.ParagraphProperties = paragraphProperties1;
+                p.ParagraphProperties = paragraphProperties;
                 yield return p;
             }
         }

@@ -15,9 +15,7 @@ namespace Cydevex.JukeDoX.Documents.Text
         /// </summary>
         public bool Save(string path, IDocument d)
         {
-            var tempPath = path;
-
-            using (var f = new System.IO.StreamWriter(tempPath, false, System.Text.Encoding.UTF8))
+            using (var f = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8))
             {
                 foreach(var line in GetLines(d))
                 {
@@ -87,9 +85,9 @@ namespace Cydevex.JukeDoX.Documents.Text
             {
                 // Cells are joined with a comma and a tab, one table row per line, after the table
                 // name.
-                var a = string.Join(",\t", item.Select(c => c.Text));
+                var line = string.Join(",\t", item.Select(c => c.Text));
 
-                sb.AppendLine(a);
+                sb.AppendLine(line);
             }
 
             return sb.ToString();

@@ -20,19 +20,19 @@ namespace Cydevex.Voices.Nuance.GUI.Dialog
             msgr.Register<EditEntryMessage>(this, OnEditMessage);
         }
 
-        private void OnAddMessage(AddEntryMessage obj)
+        private void OnAddMessage(AddEntryMessage message)
         {
             // Notations not listed are ignored and no dialog opens.
-            switch (obj.EntryNotation)
+            switch (message.EntryNotation)
             {
                 case EntryNotation.Orthographic: this.OpenOrthographic(); break;
                 case EntryNotation.LHp:  this.OpenLHp(); break;
                 case EntryNotation.Pinyin: this.OpenPinyin(); break;
             }
         }
-        private void OnEditMessage(EditEntryMessage obj)
+        private void OnEditMessage(EditEntryMessage message)
         {
-            switch (obj.EntryNotation)
+            switch (message.EntryNotation)
             {
                 case EntryNotation.Orthographic: this.OpenOrthographic(true); break;
                 case EntryNotation.LHp: this.OpenLHp(true); break;

@@ -187,18 +187,18 @@ namespace Cydevex.Voices.Nuance.GUI.Dialog
         /// <summary>
         /// 英語読み入力
         /// </summary>
-        private void EngInputAction(EngrishPhoneticNotation obj)
+        private void EngInputAction(EngrishPhoneticNotation key)
         {
-            string hp = obj.LandHplus;
+            string hp = key.LandHplus;
             Input(hp);
         }
 
         /// <summary>
         /// 日本語読み入力
         /// </summary>
-        private void JpnInputAction(JapanesePhoneticNotation obj)
+        private void JpnInputAction(JapanesePhoneticNotation key)
         {
-            string hp = obj.LandHplus;
+            string hp = key.LandHplus;
             Input(hp);
         }
 

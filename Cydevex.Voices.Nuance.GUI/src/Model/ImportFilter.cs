@@ -35,12 +35,12 @@ namespace Cydevex.Voices.Nuance.GUI.Model
             return es.Select(e => CreateEntry(d, e));
         }
 
-        private static ImportEntry CreateEntry(NuanceDictionaryManager d, VoiceDictionaryEntry arg)
+        private static ImportEntry CreateEntry(NuanceDictionaryManager d, VoiceDictionaryEntry imported)
         {
             // The existing entry for the same word is paired with the incoming one so a conflict
             // can be shown.
-            var ee = d.Dictionary.Get(arg.Word);
-            var r = new ImportEntry(arg, ee);
+            var current = d.Dictionary.Get(imported.Word);
+            var r = new ImportEntry(imported, current);
             return r;
         }
     }

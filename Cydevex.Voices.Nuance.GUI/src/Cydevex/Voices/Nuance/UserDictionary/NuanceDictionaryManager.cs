@@ -105,14 +105,14 @@ namespace Cydevex.Voices.Nuance.UserDictionary
         public void Import()
         {
             if (this.Dictionary == null) { return; }
-            var self = importer.Import();
-            var files = filter.Filter(self);
+            var imported = importer.Import();
+            var entries = filter.Filter(imported);
 
             // A filter that returns null or nothing leaves the dictionary unchanged.
-            if (files == null) { return; }
-            if (!files.Any()) { return; }
+            if (entries == null) { return; }
+            if (!entries.Any()) { return; }
 
-            foreach (var item in files)
+            foreach (var item in entries)
             {
                 // An existing word is unregistered before the imported entry is registered, so the
                 // import replaces it. If a word repeats in the import, the last one wins.

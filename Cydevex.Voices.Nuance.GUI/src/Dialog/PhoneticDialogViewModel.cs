@@ -23,7 +23,7 @@ namespace Cydevex.Voices.Nuance.GUI.Dialog
         private readonly SymToLandHplusPhoneticConverter symToLHp;
         private string _Key;
         private string _Value;
-        private string _Hitachi;
+        private string _HitachiText;
         private int _SelectionStart;
         private int _SelectionLength;
         public PhoneticDialogViewModel( IHitvoiceService hs, INuanceService ns)
@@ -98,10 +98,10 @@ namespace Cydevex.Voices.Nuance.GUI.Dialog
 
         public String HitachiText
         {
-            get => _Hitachi;
+            get => _HitachiText;
             set
             {
-                _Hitachi = value;
+                _HitachiText = value;
                 RaisePropertyChanged("HitachiText");
             }
         }

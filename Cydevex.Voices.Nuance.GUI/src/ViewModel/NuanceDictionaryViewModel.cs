@@ -22,8 +22,8 @@ namespace Cydevex.Voices.Nuance.GUI.ViewModel
     /// </summary>
     public class NuanceDictionaryViewModel : ViewModelBase
     {
-        private static readonly Tuple<string, EntryNotation>[] entryNotations1;
-        private static readonly Tuple<string, EntryNotation>[] entryNotations2;
+        private static readonly Tuple<string, EntryNotation>[] entryNotationsWithPinyin;
+        private static readonly Tuple<string, EntryNotation>[] entryNotationsWithoutPinyin;
 
         private readonly HitVoiceControl hitVoice;
         private readonly SymToLandHplusPhoneticConverter symToLHp;
@@ -126,9 +126,9 @@ namespace Cydevex.Voices.Nuance.GUI.ViewModel
         /// </summary>
         static NuanceDictionaryViewModel()
         {
-            entryNotations1 = new[] { EntryNotation.Orthographic, EntryNotation.LHp, EntryNotation.Pinyin }
+            entryNotationsWithPinyin = new[] { EntryNotation.Orthographic, EntryNotation.LHp, EntryNotation.Pinyin }
             .Select(e => Tuple.Create(e.GetDisplayString(), e)).ToArray();
-            entryNotations2 = new[] { EntryNotation.Orthographic, EntryNotation.LHp }
+            entryNotationsWithoutPinyin = new[] { EntryNotation.Orthographic, EntryNotation.LHp }
             .Select(e => Tuple.Create(e.GetDisplayString(), e)).ToArray();
         }
 
@@ -188,13 +188,13 @@ namespace Cydevex.Voices.Nuance.GUI.ViewModel
             }
             if (DictMan.Dictionary.LanguageCode.PinyinSupported)
             {
-                this.EntryNotations = entryNotations1;
+                this.EntryNotations = entryNotationsWithPinyin;
             }
             else
             {
                 // When pinyin is dropped from the list, a pinyin selection is moved to LHp so the
                 // selection never names a notation the list lacks.
-                this.EntryNotations = entryNotations2;
+                this.EntryNotations = entryNotationsWithoutPinyin;
                 if (EntryNotation == EntryNotation.Pinyin)
                 {
                     EntryNotation = EntryNotation.LHp;

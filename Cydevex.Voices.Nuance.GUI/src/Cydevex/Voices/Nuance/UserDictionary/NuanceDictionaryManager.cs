@@ -17,7 +17,7 @@ namespace Cydevex.Voices.Nuance.UserDictionary
     {
         private readonly INuanceSetting set;
         private readonly SAPI.NuanceSAPIVoices nuanceSapi;
-        private readonly NuanceFolder f;
+        private readonly NuanceFolder folder;
         private readonly IImportFilter filter;
         private readonly INuanceImporter importer;
         private readonly INuanceExporter exporter;
@@ -30,7 +30,7 @@ namespace Cydevex.Voices.Nuance.UserDictionary
             IImportFilter filter)
         {
             this.set = set;
-            f = new NuanceFolder(set);
+            folder = new NuanceFolder(set);
             this.filter = filter;
             this.importer = imp;
             this.exporter = exp;
@@ -174,7 +174,7 @@ namespace Cydevex.Voices.Nuance.UserDictionary
         {
             try
             {
-                var backup = f.GetBackupPath(d.LanguageCode);
+                var backup = folder.GetBackupPath(d.LanguageCode);
                 using (var w = new DictionaryWriter(backup))
                 {
                     // The version in the file, before this save.

@@ -148,8 +148,7 @@ namespace Cydevex.Voices.Nuance.GUI.Dialog
             // after it.
             sym = sym.TrimEnd('.');
             sym = sym.TrimEnd(null);
-            string hp = symToLHp.Convert(sym);
-            return hp;
+            return symToLHp.Convert(sym);
         }
 
         private void OnLoaded()

@@ -40,8 +40,7 @@ namespace Cydevex.Voices.Nuance.GUI.Model
             // The existing entry for the same word is paired with the incoming one so a conflict
             // can be shown.
             var current = d.Dictionary.Get(imported.Word);
-            var r = new ImportEntry(imported, current);
-            return r;
+            return new ImportEntry(imported, current);
         }
     }
 }

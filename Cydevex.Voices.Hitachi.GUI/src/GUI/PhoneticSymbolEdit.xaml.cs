@@ -43,9 +43,9 @@ namespace Cydevex.Voices.Hitachi.GUI
             return str.TakeWhile(this.IsSecond).Count();
         }
 
-        private bool IsSecond(char arg)
+        private bool IsSecond(char c)
         {
-            return small.Contains(arg);
+            return small.Contains(c);
         }
     }
 }

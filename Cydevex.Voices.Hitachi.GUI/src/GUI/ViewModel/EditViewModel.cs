@@ -289,9 +289,9 @@ namespace Cydevex.Voices.Hitachi.GUI.ViewModel
 			UpdateTestPlayWord();
 		}
 
-		private void SetAccentAction(Mora obj)
+		private void SetAccentAction(Mora mora)
 		{
-			SelectedWord?.SetAccent(obj);
+			SelectedWord?.SetAccent(mora);
 			UpdateTestPlayWord();
 		}
 

@@ -25,11 +25,11 @@ namespace Cydevex.Voices.Hitachi.GUI.Model
 	public class EditDataService : IEditDataService
 	{
         private readonly HitVoiceControl hitvoice;
-		private readonly SymDictionaryManager sym;
+		private readonly SymDictionaryManager symManager;
 
-		public EditDataService(SymDictionaryManager sym, HitVoiceControl hvc)
+		public EditDataService(SymDictionaryManager symManager, HitVoiceControl hvc)
 		{
-			this.sym = sym;
+			this.symManager = symManager;
             this.hitvoice = hvc;
 		}
 
@@ -40,7 +40,7 @@ namespace Cydevex.Voices.Hitachi.GUI.Model
 
         public SymDictionaryManager GetSymManager()
         {
-            return sym;
+            return symManager;
         }
     }
 }

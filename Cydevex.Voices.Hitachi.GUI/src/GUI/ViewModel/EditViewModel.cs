@@ -261,8 +261,7 @@ namespace Cydevex.Voices.Hitachi.GUI.ViewModel
 			}
 
 			builder.Append(SelectedWord.String);
-			string str = builder.ToString();
-			TestWord = str;
+			TestWord = builder.ToString();
 		}
 		#endregion
 

@@ -23,7 +23,7 @@ namespace Cydevex.Voices.Nuance.GUI.Dialog
         private readonly SymToLandHplusPhoneticConverter symToLHp;
         private string _Key;
         private string _Value;
-        private string _Hitachi;
+        private string _HitachiText;
         private int _SelectionStart;
         private int _SelectionLength;
         public PhoneticDialogViewModel( IHitvoiceService hs, INuanceService ns)
@@ -98,10 +98,10 @@ namespace Cydevex.Voices.Nuance.GUI.Dialog
 
         public String HitachiText
         {
-            get => _Hitachi;
+            get => _HitachiText;
             set
             {
-                _Hitachi = value;
+                _HitachiText = value;
                 RaisePropertyChanged("HitachiText");
             }
         }
@@ -148,8 +148,7 @@ namespace Cydevex.Voices.Nuance.GUI.Dialog
             // after it.
             sym = sym.TrimEnd('.');
             sym = sym.TrimEnd(null);
-            string hp = symToLHp.Convert(sym);
-            return hp;
+            return symToLHp.Convert(sym);
         }
 
         private void OnLoaded()
@@ -187,18 +186,18 @@ namespace Cydevex.Voices.Nuance.GUI.Dialog
         /// <summary>
         /// 英語読み入力
         /// </summary>
-        private void EngInputAction(EngrishPhoneticNotation obj)
+        private void EngInputAction(EngrishPhoneticNotation key)
         {
-            string hp = obj.LandHplus;
+            string hp = key.LandHplus;
             Input(hp);
         }
 
         /// <summary>
         /// 日本語読み入力
         /// </summary>
-        private void JpnInputAction(JapanesePhoneticNotation obj)
+        private void JpnInputAction(JapanesePhoneticNotation key)
         {
-            string hp = obj.LandHplus;
+            string hp = key.LandHplus;
             Input(hp);
         }
 

@@ -261,8 +261,7 @@ namespace Cydevex.Voices.Hitachi.GUI.ViewModel
 			}
 
 			builder.Append(SelectedWord.String);
-			string str = builder.ToString();
-			TestWord = str;
+			TestWord = builder.ToString();
 		}
 		#endregion
 
@@ -289,9 +288,9 @@ namespace Cydevex.Voices.Hitachi.GUI.ViewModel
 			UpdateTestPlayWord();
 		}
 
-		private void SetAccentAction(Mora obj)
+		private void SetAccentAction(Mora mora)
 		{
-			SelectedWord?.SetAccent(obj);
+			SelectedWord?.SetAccent(mora);
 			UpdateTestPlayWord();
 		}
 

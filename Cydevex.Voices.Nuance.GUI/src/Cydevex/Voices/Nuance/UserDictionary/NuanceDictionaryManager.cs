@@ -17,7 +17,7 @@ namespace Cydevex.Voices.Nuance.UserDictionary
     {
         private readonly INuanceSetting set;
         private readonly SAPI.NuanceSAPIVoices nuanceSapi;
-        private readonly NuanceFolder f;
+        private readonly NuanceFolder folder;
         private readonly IImportFilter filter;
         private readonly INuanceImporter importer;
         private readonly INuanceExporter exporter;
@@ -30,7 +30,7 @@ namespace Cydevex.Voices.Nuance.UserDictionary
             IImportFilter filter)
         {
             this.set = set;
-            f = new NuanceFolder(set);
+            folder = new NuanceFolder(set);
             this.filter = filter;
             this.importer = imp;
             this.exporter = exp;
@@ -105,14 +105,14 @@ namespace Cydevex.Voices.Nuance.UserDictionary
         public void Import()
         {
             if (this.Dictionary == null) { return; }
-            var self = importer.Import();
-            var files = filter.Filter(self);
+            var imported = importer.Import();
+            var entries = filter.Filter(imported);
 
             // A filter that returns null or nothing leaves the dictionary unchanged.
-            if (files == null) { return; }
-            if (!files.Any()) { return; }
+            if (entries == null) { return; }
+            if (!entries.Any()) { return; }
 
-            foreach (var item in files)
+            foreach (var item in entries)
             {
                 // An existing word is unregistered before the imported entry is registered, so the
                 // import replaces it. If a word repeats in the import, the last one wins.
@@ -174,7 +174,7 @@ namespace Cydevex.Voices.Nuance.UserDictionary
         {
             try
             {
-                var backup = f.GetBackupPath(d.LanguageCode);
+                var backup = folder.GetBackupPath(d.LanguageCode);
                 using (var w = new DictionaryWriter(backup))
                 {
                     // The version in the file, before this save.

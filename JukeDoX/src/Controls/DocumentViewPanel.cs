@@ -322,7 +322,7 @@ namespace Cydevex.JukeDoX.Controls
       }
       else
       {
-        this.textBlockViewPanel.SelectTest(ct);
+        this.textBlockViewPanel.SelectText(ct);
       }
     }
 

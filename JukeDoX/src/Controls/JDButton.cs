@@ -178,11 +178,11 @@ namespace Cydevex.JukeDoX.Controls
         private Image CreateDisableImage(Image i)
         {
             var bitmap = new Bitmap(i.Width, i.Height);
-            var darkerMatrix = GetGrayScaleMatrix();
+            var grayMatrix = GetGrayScaleMatrix();
             //新しいImageAttributesオブジェクトを作成する
             var imageAtt = new ImageAttributes();
             //ColorMatrixを設定する
-            imageAtt.SetColorMatrix(darkerMatrix,
+            imageAtt.SetColorMatrix(grayMatrix,
                 ColorMatrixFlag.Default,
                 ColorAdjustType.Bitmap);
 

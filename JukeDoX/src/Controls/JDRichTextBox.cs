@@ -123,12 +123,11 @@ namespace Cydevex.JukeDoX.Controls
 
         /// <summary>読み上げ文字位置を設定します。</summary>
         /// <param name="start">読み上げ開始位置</param>
-        /// <param name="end">読み上げ文字数</param>
-        public void SetReadingColor(int start, int end)
+        /// <param name="length">読み上げ文字数</param>
+        public void SetReadingColor(int start, int length)
         {
-            // The second argument is a length, not an end index.
             this.ReadingStart = start;
-            this.ReadingLength = end;
+            this.ReadingLength = length;
             this.SetHighlightColor();
         }
 

@@ -13,7 +13,7 @@ namespace Cydevex.JukeDoX.Controls
         {
             // The order is strip first, then line breaks: "\r\n" becomes "\n" before a lone "\r"
             // does, so "a\r\nb" gives "a\nb" and not "a\n\nb".
-            return NormalizeNewlineToCarriageReturn(FixRTBBug(text));
+            return NormalizeNewlineToLineFeed(FixRTBBug(text));
         }
 
         private static string FixRTBBug(string text)
@@ -21,7 +21,7 @@ namespace Cydevex.JukeDoX.Controls
             return Regex.Replace(text, NgPtn, "");
         }
 
-        private static string NormalizeNewlineToCarriageReturn(string str)
+        private static string NormalizeNewlineToLineFeed(string str)
         {
             str = str.Replace("\r\n", "\n");
             str = str.Replace("\r", "\n");

@@ -238,7 +238,7 @@ namespace Cydevex.JukeDoX.Controls
         /// テキスト選択対象物。
         /// </summary>
         /// <param name="ct"></param>
-        public void SelectTest(DocumentText ct)
+        public void SelectText(DocumentText ct)
         {
             if (TextBlock == null)
                 return;
@@ -294,7 +294,7 @@ namespace Cydevex.JukeDoX.Controls
         /// <param name="opt"></param>
         public void SetHighlight(IReadingInfo ri, int opt)
         {
-            // Nothing is highlighted until SelectTest has chosen a box.
+            // Nothing is highlighted until SelectText has chosen a box.
             if (colorSetTarget != null)
             {
                 // A negative offset, or one past the end of the box text, is not highlighted.

@@ -19,7 +19,7 @@ namespace Cydevex.JukeDoX.Controls {
         private DocumentManager document;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.DataGridView dataGridView;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
+        private System.Windows.Forms.DataGridViewTextBoxColumn columnChapterName;
         private System.Windows.Forms.BindingSource bindingSource;
         private System.Windows.Forms.ContextMenuStrip contextMenuStripCell;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemPlayChapter;
@@ -277,7 +277,7 @@ namespace Cydevex.JukeDoX.Controls {
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
             this.dataGridView = new System.Windows.Forms.DataGridView();
-            this.Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.columnChapterName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.bindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.contextMenuStripCell = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.toolStripMenuItemPlayChapter = new System.Windows.Forms.ToolStripMenuItem();
@@ -303,7 +303,7 @@ namespace Cydevex.JukeDoX.Controls {
             this.dataGridView.BackgroundColor = System.Drawing.SystemColors.Window;
             this.dataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.Column1});
+            this.columnChapterName});
             this.dataGridView.DataSource = this.bindingSource;
             this.dataGridView.Location = new System.Drawing.Point(0, 20);
             this.dataGridView.Name = "dataGridView";
@@ -317,14 +317,14 @@ namespace Cydevex.JukeDoX.Controls {
             this.dataGridView.SelectionChanged += new System.EventHandler(this.dataGridView_SelectionChanged);
             this.dataGridView.MouseEnter += new System.EventHandler(this.dataGridView_MouseEnter);
             // 
-            // Column1
+            // columnChapterName
             // 
-            this.Column1.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-            this.Column1.DataPropertyName = "Name";
-            this.Column1.HeaderText = "チャプター名";
-            this.Column1.Name = "Column1";
-            this.Column1.ReadOnly = true;
-            this.Column1.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.columnChapterName.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.columnChapterName.DataPropertyName = "Name";
+            this.columnChapterName.HeaderText = "チャプター名";
+            this.columnChapterName.Name = "columnChapterName";
+            this.columnChapterName.ReadOnly = true;
+            this.columnChapterName.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             // 
             // bindingSource
             // 

@@ -207,11 +207,11 @@ namespace Cydevex.JukeDoX.Controls
             }
 
             //スクロール処理
-            var p2 = new Point(e.X, e.Y);
-            var p3 = PointToClient(p2);
+            var screenPoint = new Point(e.X, e.Y);
+            var pointer = PointToClient(screenPoint);
             // Within 20 px under the headers or above the bottom edge the grid scrolls one row;
             // scrollEnabled is cleared at once so the next step waits for a timer tick.
-            if (p3.Y < ColumnHeadersHeight + 20)
+            if (pointer.Y < ColumnHeadersHeight + 20)
             {
                 if (VerticalScrollBar.Value > 0
                     && scrollEnabled)
@@ -220,7 +220,7 @@ namespace Cydevex.JukeDoX.Controls
                     scrollEnabled = false;
                 }
             }
-            else if (p3.Y > Height - 20)
+            else if (pointer.Y > Height - 20)
             {
                 if (VerticalScrollBar.Value < VerticalScrollBar.Maximum
                     && scrollEnabled)

@@ -144,11 +144,11 @@ namespace Cydevex.JukeDoX.Controls
         {
             this.HitachiSignDialogOpen?.Invoke(this, EventArgs.Empty);
         }
-        private void hitachiSettingPanel1_HitachiDictionaryDialogOpen(object sender, EventArgs e)
+        private void hitachiSettingPanel_HitachiDictionaryDialogOpen(object sender, EventArgs e)
         {
             this.HitachiDictDialogOpen?.Invoke(this, EventArgs.Empty);
         }
-        private void hitachiSettingPanel1_HitachiSymDialogOpen(object sender, EventArgs e)
+        private void hitachiSettingPanel_HitachiSymDialogOpen(object sender, EventArgs e)
         {
             this.HitachiSymDialogOpen?.Invoke(this, EventArgs.Empty);
         }
@@ -182,7 +182,7 @@ namespace Cydevex.JukeDoX.Controls
             }
         }
 
-        private void winVoiceSettingPanel1_MsDictionaryDialogOpen(object sender, EventArgs e)
+        private void winVoiceSettingPanel_MsDictionaryDialogOpen(object sender, EventArgs e)
         {
             this.SAPIDictDialogOpen?.Invoke(this, EventArgs.Empty);
         }
@@ -431,9 +431,9 @@ namespace Cydevex.JukeDoX.Controls
             this.hitachiSettingPanel.Setting = null;
             this.hitachiSettingPanel.Size = new Size(380, 242);
             this.hitachiSettingPanel.TabIndex = 0;
-            this.hitachiSettingPanel.HitachiDictionaryDialogOpen += new EventHandler(this.hitachiSettingPanel1_HitachiDictionaryDialogOpen);
+            this.hitachiSettingPanel.HitachiDictionaryDialogOpen += new EventHandler(this.hitachiSettingPanel_HitachiDictionaryDialogOpen);
             this.hitachiSettingPanel.HitachiSignDialogOpen += new EventHandler(this.hitachiSettingPanel_HitachiSignDialogOpen);
-            this.hitachiSettingPanel.HitachiSymDialogOpen += new EventHandler(this.hitachiSettingPanel1_HitachiSymDialogOpen);
+            this.hitachiSettingPanel.HitachiSymDialogOpen += new EventHandler(this.hitachiSettingPanel_HitachiSymDialogOpen);
             // 
             // winVoiceSettingPanel
             // 
@@ -442,7 +442,7 @@ namespace Cydevex.JukeDoX.Controls
             this.winVoiceSettingPanel.Name = "winVoiceSettingPanel";
             this.winVoiceSettingPanel.Size = new Size(380, 242);
             this.winVoiceSettingPanel.TabIndex = 0;
-            this.winVoiceSettingPanel.MsDictionaryDialogOpen += new EventHandler(this.winVoiceSettingPanel1_MsDictionaryDialogOpen);
+            this.winVoiceSettingPanel.MsDictionaryDialogOpen += new EventHandler(this.winVoiceSettingPanel_MsDictionaryDialogOpen);
             // 
             // nuanceSettingPanel
             // 

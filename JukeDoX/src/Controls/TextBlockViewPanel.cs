@@ -304,15 +304,15 @@ namespace Cydevex.JukeDoX.Controls
                     return;
                 var s = ri.OriginalText;
                 // The search starts at opt, so an earlier occurrence of the same wording is
-                // skipped. With box text "abcabc", OriginalText "abc" and opt 1, ss is 3. opt may
+                // skipped. With box text "abcabc", OriginalText "abc" and opt 1, start is 3. opt may
                 // equal the text length; larger values returned above.
-                int ss = colorSetTarget.Text.IndexOf(s, opt, StringComparison.Ordinal);
-                int sl = s.Length;
+                int start = colorSetTarget.Text.IndexOf(s, opt, StringComparison.Ordinal);
+                int length = s.Length;
                 colorSetTarget.StartSetColor();
-                colorSetTarget.SetReadingColor(ss, sl);
+                colorSetTarget.SetReadingColor(start, length);
                 colorSetTarget.EndSetColor();
                 // Scrolls to where the highlighted passage starts.
-                colorSetTarget.SmartScrollToCaret(ss);
+                colorSetTarget.SmartScrollToCaret(start);
             }
         }
 

@@ -101,9 +101,7 @@ namespace Cydevex.JukeDoX.Controls {
                 }
                 this.dataGridView.DataSource = this.bindingSource;
             } else if (e.PropertyName == "CurrentChapter") {
-                var ch = this.document.CurrentChapter;
-
-                this.SyncChapterSelection(ch);
+                this.SyncChapterSelection(this.document.CurrentChapter);
             }
 
         }
@@ -118,9 +116,7 @@ namespace Cydevex.JukeDoX.Controls {
             // Only selections made while the grid has focus update the document's chapter. Other
             // selection changes, including those set from CurrentChapter, are cleared.
             if (this.dataGridView.Focused) {
-                var cc = GetCurrentChapter();
-
-                this.document.SetChapter(cc);
+                this.document.SetChapter(GetCurrentChapter());
             } else {
                 this.dataGridView.ClearSelection();
             }

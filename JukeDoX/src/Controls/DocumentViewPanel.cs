@@ -215,14 +215,11 @@ namespace Cydevex.JukeDoX.Controls
       // handled as two events.
       if (e.PropertyName == "CurrentChapter")
       {
-        var doc = this.document;
-        this.OpenChapter(doc.CurrentChapter);
+        this.OpenChapter(this.document.CurrentChapter);
       }
       if (e.PropertyName == "CurrentText")
       {
-        var doc = this.document;
-
-        this.SelectText(doc.CurrentText);
+        this.SelectText(this.document.CurrentText);
       }
     }
 

@@ -207,8 +207,7 @@ namespace Cydevex.JukeDoX.Controls
             }
 
             //スクロール処理
-            var screenPoint = new Point(e.X, e.Y);
-            var pointer = PointToClient(screenPoint);
+            var pointer = PointToClient(new Point(e.X, e.Y));
             // Within 20 px under the headers or above the bottom edge the grid scrolls one row;
             // scrollEnabled is cleared at once so the next step waits for a timer tick.
             if (pointer.Y < ColumnHeadersHeight + 20)

@@ -49,8 +49,7 @@ namespace Cydevex.JukeDoX.Controls
             {
                 // Text passes through RichTextBoxFix first, so the stored text can differ in
                 // length and line breaks from the value that was assigned.
-                var t = RichTextBoxFix.Fix(value);
-                base.Text = t;
+                base.Text = RichTextBoxFix.Fix(value);
             }
         }
 

@@ -214,7 +214,7 @@ namespace Cydevex.Tests.Recording
                 {
                     dialog = Application.OpenForms.OfType<RecordingDialog>().FirstOrDefault();
                     if (dialog != null && (reached && !dialog.Cancelled || dialog.Cancelled && armed))
-                        ((Button)dialog.Controls.Find("button1", false)[0]).PerformClick();
+                        ((Button)dialog.Controls.Find("buttonCancel", false)[0]).PerformClick();
                     armed = dialog?.Cancelled == true;
                 };
                 timer.Start();

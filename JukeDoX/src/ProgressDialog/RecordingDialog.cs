@@ -29,40 +29,40 @@ namespace Cydevex.JukeDoX.ProgressDialog
         private void InitializeComponent( )
         {
             this.components = new System.ComponentModel.Container( );
-            this.button1 = new System.Windows.Forms.Button( );
-            this.textBox1 = new System.Windows.Forms.TextBox( );
-            this.timer1 = new System.Windows.Forms.Timer( this.components );
+            this.buttonCancel = new System.Windows.Forms.Button( );
+            this.textBoxProgress = new System.Windows.Forms.TextBox( );
+            this.timerClose = new System.Windows.Forms.Timer( this.components );
             this.SuspendLayout( );
             // 
-            // button1
+            // buttonCancel
             // 
-            this.button1.Anchor = ( (System.Windows.Forms.AnchorStyles)( System.Windows.Forms.AnchorStyles.Bottom ) );
-            this.button1.Location = new System.Drawing.Point( 60, 170 );
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size( 100, 30 );
-            this.button1.TabIndex = 1;
-            this.button1.Text = "キャンセル(&C)";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler( this.button1_Click );
+            this.buttonCancel.Anchor = ( (System.Windows.Forms.AnchorStyles)( System.Windows.Forms.AnchorStyles.Bottom ) );
+            this.buttonCancel.Location = new System.Drawing.Point( 60, 170 );
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new System.Drawing.Size( 100, 30 );
+            this.buttonCancel.TabIndex = 1;
+            this.buttonCancel.Text = "キャンセル(&C)";
+            this.buttonCancel.UseVisualStyleBackColor = true;
+            this.buttonCancel.Click += new System.EventHandler( this.buttonCancel_Click );
             // 
-            // textBox1
+            // textBoxProgress
             // 
-            this.textBox1.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( ( ( System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom )
+            this.textBoxProgress.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( ( ( System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom )
             | System.Windows.Forms.AnchorStyles.Left )
             | System.Windows.Forms.AnchorStyles.Right ) ) );
-            this.textBox1.BackColor = System.Drawing.SystemColors.Window;
-            this.textBox1.Location = new System.Drawing.Point( 10, 10 );
-            this.textBox1.Multiline = true;
-            this.textBox1.Name = "textBox1";
-            this.textBox1.ReadOnly = true;
-            this.textBox1.Size = new System.Drawing.Size( 200, 150 );
-            this.textBox1.TabIndex = 0;
+            this.textBoxProgress.BackColor = System.Drawing.SystemColors.Window;
+            this.textBoxProgress.Location = new System.Drawing.Point( 10, 10 );
+            this.textBoxProgress.Multiline = true;
+            this.textBoxProgress.Name = "textBoxProgress";
+            this.textBoxProgress.ReadOnly = true;
+            this.textBoxProgress.Size = new System.Drawing.Size( 200, 150 );
+            this.textBoxProgress.TabIndex = 0;
             // 
-            // timer1
+            // timerClose
             // 
-            this.timer1.Enabled = true;
-            this.timer1.Interval = 5000;
-            this.timer1.Tick += new System.EventHandler( this.timer1_Tick );
+            this.timerClose.Enabled = true;
+            this.timerClose.Interval = 5000;
+            this.timerClose.Tick += new System.EventHandler( this.timerClose_Tick );
             // 
             // RecordingDialog
             // 
@@ -70,8 +70,8 @@ namespace Cydevex.JukeDoX.ProgressDialog
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size( 224, 201 );
             this.ControlBox = false;
-            this.Controls.Add( this.textBox1 );
-            this.Controls.Add( this.button1 );
+            this.Controls.Add( this.textBoxProgress );
+            this.Controls.Add( this.buttonCancel );
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.MinimumSize = new System.Drawing.Size( 240, 240 );
@@ -81,7 +81,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.Text = "録音処理進捗";
             this.TopMost = true;
-            this.Shown += new System.EventHandler( this.EncodingDialog_Shown );
+            this.Shown += new System.EventHandler( this.RecordingDialog_Shown );
             this.ResumeLayout( false );
             this.PerformLayout( );
         }
@@ -99,7 +99,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
         /// dialog with OK, so a finished run closes itself within about 5 seconds. After an error
         /// or a cancel, Finished stays false and the user must close the window.
         /// </summary>
-        private void timer1_Tick( object sender, EventArgs e )
+        private void timerClose_Tick( object sender, EventArgs e )
         {
             if ( Finished ) {
                 DialogResult = DialogResult.OK;
@@ -111,7 +111,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
         /// closes with Cancel. Finished is checked first, so a completed run closes with OK even
         /// after a cancel.
         /// </summary>
-        private void button1_Click( object sender, EventArgs e )
+        private void buttonCancel_Click( object sender, EventArgs e )
         {
             if ( this.Finished ) //終了した場合
             {
@@ -132,7 +132,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
         /// Recording starts only once the window is shown, so the progress handlers have a window
         /// handle to Invoke on.
         /// </summary>
-        private void EncodingDialog_Shown( object sender, EventArgs e )
+        private void RecordingDialog_Shown( object sender, EventArgs e )
         {
             Rec.Start( );
         }
@@ -181,8 +181,8 @@ namespace Cydevex.JukeDoX.ProgressDialog
         {
             Rec.Stop( );
             string text = "処理を中止しました。" + Environment.NewLine;
-            textBox1.AppendText( text );
-            button1.Text = "閉じる";
+            textBoxProgress.AppendText( text );
+            buttonCancel.Text = "閉じる";
             Cancelled = true;
         }
 
@@ -191,7 +191,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
             string text = "音声の変換を開始しました。" + Environment.NewLine;
             Action actionDelegate = ( ) =>
               {
-                  textBox1.AppendText( text );
+                  textBoxProgress.AppendText( text );
               };
             // Invoke waits until the UI thread has appended the text, so the thread raising the
             // event is held until then.
@@ -203,9 +203,10 @@ namespace Cydevex.JukeDoX.ProgressDialog
             string text = "全ての処理を終了しました。" + Environment.NewLine;
             Action actionDelegate = ( ) =>
             {
-                textBox1.AppendText( text );
-                button1.Text = "閉じる";
-                // Finished is set on the UI thread, where timer1_Tick and button1_Click read it.
+                textBoxProgress.AppendText( text );
+                buttonCancel.Text = "閉じる";
+                // Finished is set on the UI thread, where timerClose_Tick and buttonCancel_Click
+                // read it.
                 Finished = true;
             };
             this.Invoke( actionDelegate );
@@ -217,7 +218,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
             string text = "文書の解析を開始しました。" + Environment.NewLine;
             Action actionDelegate = ( ) =>
             {
-                textBox1.AppendText( text );
+                textBoxProgress.AppendText( text );
             };
             this.Invoke( actionDelegate );
 
@@ -234,7 +235,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
                 current, max );
             Action actionDelegate = ( ) =>
             {
-                textBox1.AppendText( text );
+                textBoxProgress.AppendText( text );
             };
             this.Invoke( actionDelegate );
         }
@@ -244,7 +245,7 @@ namespace Cydevex.JukeDoX.ProgressDialog
             string text = "音声の録音を開始しました。" + Environment.NewLine;
             Action actionDelegate = ( ) =>
             {
-                textBox1.AppendText( text );
+                textBoxProgress.AppendText( text );
             };
             this.Invoke( actionDelegate );
 
@@ -256,8 +257,8 @@ namespace Cydevex.JukeDoX.ProgressDialog
             string text = "処理中にエラーが発生しました。" + Environment.NewLine;
             Action actionDelegate = ( ) =>
             {
-                textBox1.AppendText( text );
-                button1.Text = "閉じる";
+                textBoxProgress.AppendText( text );
+                buttonCancel.Text = "閉じる";
                 // An error marks the run as cancelled, so the next click closes with Cancel
                 // without calling Stop.
                 Cancelled = true;
@@ -276,15 +277,15 @@ namespace Cydevex.JukeDoX.ProgressDialog
         {
             // The inner using disposes the dialog before the outer one disposes the recorder. The
             // recorder is disposed even if ShowDialog throws, so the caller must not reuse it.
-            using ( r ) { using ( RecordingDialog red = new RecordingDialog( r ) ) { return red.ShowDialog( ); } }
+            using ( r ) { using ( RecordingDialog dialog = new RecordingDialog( r ) ) { return dialog.ShowDialog( ); } }
         }
 
         #region ctors
         private RecordingDialog( ) => this.InitializeComponent( );
-        private RecordingDialog( IRecorder m ) : this( ) {
+        private RecordingDialog( IRecorder recorder ) : this( ) {
             this.Finished = false;
             this.Cancelled = false;
-            this.Rec = m;
+            this.Rec = recorder;
             // Subscribed once per dialog and never removed. The recorder is disposed together with
             // the dialog in Start.
             this.Rec.RecordingProgressing += this.Rec_RecordingProgressing;
@@ -304,8 +305,8 @@ namespace Cydevex.JukeDoX.ProgressDialog
         }
         #endregion
         private IContainer components;
-        private Button button1;
-        private TextBox textBox1;
-        private Timer timer1;
+        private Button buttonCancel;
+        private TextBox textBoxProgress;
+        private Timer timerClose;
     }
 }

@@ -144,9 +144,8 @@ namespace Cydevex.JukeDoX.ProgressDialog
         private void Rec_RecordingProgressing(
             object sender, RecordingProgressingEventArgs e )
         {
-            var state = e.State;
             // States not listed here are ignored.
-            switch ( state ) {
+            switch ( e.State ) {
                 case RecordingState.Error:
                     OnError( );
                     break;

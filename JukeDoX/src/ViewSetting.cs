@@ -79,9 +79,7 @@ namespace Cydevex.JukeDoX
       if (PropertyChanged == null)
         return;
 
-      System.ComponentModel.PropertyChangedEventArgs preChangedEventArgs
-          = new System.ComponentModel.PropertyChangedEventArgs(name);
-      this.PropertyChanged(this, preChangedEventArgs);
+      this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(name));
     }
 
     #endregion INotifyPropertyChanged Members

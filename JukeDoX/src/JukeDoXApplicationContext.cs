@@ -124,12 +124,12 @@ namespace Cydevex.JukeDoX
             {
                 // 有
                 // 入力あり未保存ファイル一覧
-                var v = logic.Document.FileList
+                var items = logic.Document.FileList
                     .Select(x => new ExitingFileListItem(x, mod.Contains(x)))
                     .OrderByDescending(x => x.IsModified)
                     .ThenBy(x => x.IsEditing)
                     .ToList();
-                using (var f = new ExitingConfirmForm(v, logic))
+                using (var f = new ExitingConfirmForm(items, logic))
                 {
                     var drs = f.ShowDialog();
                     // Only Cancel keeps the window open; any other dialog result lets it close.

@@ -238,7 +238,7 @@ namespace Cydevex.JukeDoX.Controls
         /// テキスト選択対象物。
         /// </summary>
         /// <param name="ct"></param>
-        public void SelectTest(DocumentText ct)
+        public void SelectText(DocumentText ct)
         {
             if (TextBlock == null)
                 return;
@@ -294,7 +294,7 @@ namespace Cydevex.JukeDoX.Controls
         /// <param name="opt"></param>
         public void SetHighlight(IReadingInfo ri, int opt)
         {
-            // Nothing is highlighted until SelectTest has chosen a box.
+            // Nothing is highlighted until SelectText has chosen a box.
             if (colorSetTarget != null)
             {
                 // A negative offset, or one past the end of the box text, is not highlighted.
@@ -304,15 +304,15 @@ namespace Cydevex.JukeDoX.Controls
                     return;
                 var s = ri.OriginalText;
                 // The search starts at opt, so an earlier occurrence of the same wording is
-                // skipped. With box text "abcabc", OriginalText "abc" and opt 1, ss is 3. opt may
+                // skipped. With box text "abcabc", OriginalText "abc" and opt 1, start is 3. opt may
                 // equal the text length; larger values returned above.
-                int ss = colorSetTarget.Text.IndexOf(s, opt, StringComparison.Ordinal);
-                int sl = s.Length;
+                int start = colorSetTarget.Text.IndexOf(s, opt, StringComparison.Ordinal);
+                int length = s.Length;
                 colorSetTarget.StartSetColor();
-                colorSetTarget.SetReadingColor(ss, sl);
+                colorSetTarget.SetReadingColor(start, length);
                 colorSetTarget.EndSetColor();
                 // Scrolls to where the highlighted passage starts.
-                colorSetTarget.SmartScrollToCaret(ss);
+                colorSetTarget.SmartScrollToCaret(start);
             }
         }
 

@@ -807,12 +807,11 @@ namespace Cydevex.JukeDoX.Controls
 
             if (ReferenceEquals(source, jdRichTextBoxHeadding))
             {
-                // TextBlock must also implement IChapter; otherwise this cast throws.
-                return new Playback.TextSelection((IChapter)TextBlock, TextBlock.Heading, start, length);
+                return new Playback.TextSelection(TextBlock, TextBlock.Heading, start, length);
             }
             else if (ReferenceEquals(source, jdRichTextBoxTexts))
             {
-                return new Playback.TextSelection((IChapter)TextBlock, TextBlock.Texts, start, length);
+                return new Playback.TextSelection(TextBlock, TextBlock.Texts, start, length);
             }
             else
             {
